@@ -1,0 +1,144 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using System.Text.RegularExpressions;
+
+using SHDocVw;
+using AxSHDocVw;
+using mshtml;
+using PrivacyGuard.IEBrowserSecurityToolkit;
+using PrivacyGuard.AnnotationToolkit;
+
+namespace PrivacyGuard.PrivacyGuardUtils
+{
+	/// <summary>
+	/// Summary description for IEUtil.
+	/// Generic, static routine for different browsing functions
+	/// </summary>
+	public class IEUtil
+	{
+        public static string GetUrl(string domain)
+        {
+            string url;
+            url = "http://www." + domain + "/";
+            return url;
+        }
+
+        public static string GetPhishingUrl(string url, string phishinghost)
+        {
+            string pattern = @"(\w+)://([^/]+)/(\S*)"; 
+            Match m;
+            m = Regex.Match(url, pattern, RegexOptions.IgnoreCase);
+            if (m.Success == true)
+            {
+                string origpostfix = m.Groups[3].ToString();
+                string newUrl = "http://" + phishinghost + "/" + origpostfix;
+                return newUrl;
+            }
+            return url;
+        }
+        public static string GetDomainName(string url)
+        {
+            string pattern = @"(\w+)://([^/]+)/(\S*)"; 
+            Match m;
+            m = Regex.Match(url, pattern, RegexOptions.IgnoreCase);
+            if (m.Success == true)
+            {
+                string domain = m.Groups[2].ToString();
+                // Check IP address
+                string IPpattern = @"(\d+).(\d+).(\d+).(\d+)";
+                Match ms;
+                ms = Regex.Match(domain, IPpattern, RegexOptions.IgnoreCase);
+                if (ms.Success == true)
+                    return domain;
+                else
+                {
+                    string[] temp;
+                    int len;
+                    temp = Regex.Split(domain, Regex.Escape("."));
+                    len = temp.Length;
+                    string retstr = temp[len-2] + "." + temp[len-1];
+                    return retstr;
+                }
+            }
+            return null;
+        }
+        public static string GetProtocolasPrefix(string url)
+        {
+            string pattern = @"(\w+)://([^/]+)/(\S*)"; 
+            Match m;
+            m = Regex.Match(url, pattern, RegexOptions.IgnoreCase);
+            if (m.Success == true)
+                return m.Groups[1].ToString();
+            else
+                return null;
+        }
+
+        public static AnimationIcon FormAnimationIcon(Warningbar warningBar, AxWebBrowser browsingWindow, Point p)
+        {
+            // form the destinatin point
+            Point destP;
+
+            IHTMLDocument2 doc = (IHTMLDocument2) browsingWindow.Document;
+			if (doc == null)
+				return null;
+            
+            Rectangle afterClientRect = warningBar.RectangleToScreen(warningBar.ClientRectangle);
+            destP = new Point(afterClientRect.Left + afterClientRect.Width / 2, afterClientRect.Bottom);
+
+            return new FlyingIcon(p, destP);
+        }
+
+        public static AnimationIcon FormAnimationIcon(Warningbar warningBar, Point p)
+        {
+            // form the destinatin point
+            Point destP;
+
+            Rectangle afterClientRect = warningBar.RectangleToScreen(warningBar.ClientRectangle);
+            destP = new Point(afterClientRect.Left + afterClientRect.Width / 2, afterClientRect.Bottom);
+
+            return new FlyingIcon(p, destP);
+        }
+
+		public static AnimationChar FormAnimationChar(AxWebBrowser browsingWindow, string letter)
+		{
+			string sensitiveLetter = letter;
+			Point characterPoint, destP;
+			// for password window
+			bool confidential = true;
+			IEBrowser ieBrowser = (IEBrowser) browsingWindow.Parent.Parent;
+            PrivacyGuard.PhishingAttacks.PhishingConfig.ATTACKTYPE attType = ieBrowser.Phishingmonitor.GetPhishingType(ieBrowser.GetDomainName(true));
+            if (attType == PrivacyGuard.PhishingAttacks.PhishingConfig.ATTACKTYPE.FORM ||
+                attType == PrivacyGuard.PhishingAttacks.PhishingConfig.ATTACKTYPE.FAKESUG)
+                confidential = false;
+			// get char location
+			IHTMLDocument2 doc = (IHTMLDocument2) browsingWindow.Document;
+			if (doc == null)
+				return null;
+
+			IHTMLElement activeElement = doc.activeElement;
+			if (activeElement == null)
+				return null;
+
+			if (activeElement is IHTMLInputElement)
+			{
+				IHTMLInputElement inputElement = (activeElement as IHTMLInputElement);
+				if (inputElement.type.Equals("password"))
+					if (confidential)
+						sensitiveLetter = "*";
+			}
+
+
+			// form destination point
+			Rectangle rect = browsingWindow.RectangleToScreen (browsingWindow.ClientRectangle);	
+			destP = new Point (rect.Left + rect.Width/2, rect.Top + rect.Height/2);
+			// form the source point
+
+				IHTMLRect charrect = ((IHTMLElement2)activeElement).getBoundingClientRect();	
+				characterPoint = new Point (charrect.left+rect.Left,charrect.top+rect.Top);	
+
+			return new ZoomingChar (sensitiveLetter, characterPoint, destP);
+		}
+
+	}
+}

@@ -1,0 +1,82 @@
+using System.Drawing;
+using System.Windows.Forms;
+namespace PrivacyGuard.WebWallet.WebWalletToolkit
+{
+	public class ErrorInterface:Panel
+	{
+		private WebWalletInterface webwallet;
+		private Label domain;
+		private DomainDescription description;
+		private PictureBox rating;
+		private Label reminder;
+		private Label prompt;
+		
+		public ErrorInterface(WebWalletInterface p)
+		{
+			webwallet=p;
+			InitializeComponent();
+		}
+		private void InitializeComponent()
+		{
+			Location=new Point(10,50);
+			Size=new Size(230,265);
+			domain=new Label();
+			domain.Location=new Point(0,0);
+			domain.Size=new Size(Width,20);
+			domain.Font=new Font("Tahoma",10,FontStyle.Bold);
+			domain.TextAlign=ContentAlignment.MiddleCenter;
+			
+			description=new DomainDescription();
+			description.Location=new Point(0,25);
+			description.Size=new Size(Width,15);
+			description.Font=new Font("Tahoma",description.Font.Size);
+			description.TextAlign=ContentAlignment.MiddleCenter;
+			description.LinkClicked+=new LinkLabelLinkClickedEventHandler(description_LinkClicked);
+			
+			rating=new PictureBox();
+			rating.Location=new Point((Width-64)/2,45);
+			rating.Size=new Size(64,RecipientArea.RecipientEntry.RATH);
+			
+			reminder=new Label();
+			reminder.Location=new Point(0,65);
+			reminder.Size=new Size(Width,30);
+			reminder.Text="Always use the Web Wallet to submit your sensitive information with this site.";
+
+			prompt=new Label();
+			prompt.Location=new Point(0,100);
+			prompt.Size=new Size(Width,30);
+			prompt.Text="Choose the sensitive information that you want to submit from the card folders below.";
+			prompt.Font=new Font("Tahoma",prompt.Font.Size);
+			prompt.TextAlign=ContentAlignment.MiddleLeft;
+			
+			Controls.Add(domain);
+			Controls.Add(description);
+			Controls.Add(rating);
+			Controls.Add(prompt);
+			Controls.Add(reminder);
+		}
+		private void description_LinkClicked(object sender,LinkLabelLinkClickedEventArgs e)
+		{
+			webwallet.ShowSiteReport(sender as DomainDescription);
+		}
+		public void UpdateDisplay()
+		{
+			
+			string domainname=webwallet.Browser.GetDomainName(false);
+			BackEndImpl.ReputationEvaluator.ReputationRecord rr=webwallet.Browser.ReputationEvaluator.GetReputationRecord(domainname);
+			domain.Text=rr.Domain;
+			description.Domain=rr.Domain;
+    		description.Text=rr.Description;
+    		rating.Image=Image.FromFile(rr.GetRatingImage());
+			
+			if(!rr.IsTrustedSite()){
+				description.LinkColor=System.Drawing.Color.Red;
+				description.Font=new Font("Tahoma",description.Font.Size,FontStyle.Bold);
+			}
+			else{
+				description.LinkColor=System.Drawing.Color.Blue;
+				description.Font=new Font("Tahoma",description.Font.Size);
+			}
+		}
+	}
+}

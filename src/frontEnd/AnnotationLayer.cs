@@ -1,0 +1,165 @@
+using System;
+using System.Drawing;
+using System.Threading;
+using System.Windows.Forms;
+using System.ComponentModel;
+using PrivacyGuard.AnnotationToolkit;
+
+namespace PrivacyGuard
+{
+	public class AnnotationLayer : System.Windows.Forms.Form
+	{
+		public static Rectangle INVALIDRECT = new Rectangle(-1,-1,-1,-1);
+		public const int ANIMATIONLENGTH = 10;
+		public const int DATAFILLINGLENGTH = 10;
+
+		//tool for fancy animation
+		private AnimationChar animationChar = null;
+		public AnimationChar AnimationChar
+		{
+			get
+			{
+				return animationChar;
+			}
+			set
+			{
+				animationChar = value;
+			}
+		}
+		private AnimationIcon animationIcon = null;
+		public AnimationIcon AnimationIcon
+		{
+			get
+			{
+				return animationIcon;
+			}
+			set
+			{
+				animationIcon = value;
+			}
+		}
+		private SolidBrush rectBrush;
+		private Pen rectPen;
+		private Rectangle dataFillingRectCurr = INVALIDRECT;
+		
+		public const double OPAQUE = 50/100.0;
+
+		private System.ComponentModel.Container components = null;
+
+		public AnnotationLayer()
+		{
+			rectBrush = 
+				new SolidBrush(Color.LightGreen);
+			rectPen = 
+				new Pen(Color.LightGreen, 5);
+
+			InitializeComponent();
+
+			SetStyle(ControlStyles.DoubleBuffer, true);
+		}
+
+		/// <summary>
+		/// Clean up any resources being used.
+		/// </summary>
+		protected override void Dispose( bool disposing )
+		{
+			if( disposing )
+			{
+				if(components != null)
+				{
+					components.Dispose();
+				}
+			}
+			base.Dispose( disposing );
+		}
+
+		#region Windows Form Designer generated code
+		/// <summary>
+		/// Required method for Designer support - do not modify
+		/// the contents of this method with the code editor.
+		/// </summary>
+		private void InitializeComponent()
+		{
+			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
+			this.ClientSize = new System.Drawing.Size(1024,768);
+			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
+			Name = "AnnotationLayer";
+			Text = "AnnotationLayer";
+			TopMost = true;
+			TransparencyKey = SystemColors.Control;
+			Opacity = OPAQUE;
+			WindowState = FormWindowState.Maximized;
+		}
+		#endregion
+
+		public void DisplayAnimationIcon()
+		{
+			if( animationIcon != null)
+			{
+				double start = 0.0;
+				double end = 1.0;
+				double step = (end-start)/ANIMATIONLENGTH;
+
+				double angle = step;
+				while ( angle <= end )
+				{
+					Thread.Sleep(20);
+					if ( animationIcon.InvalidateIcon ) 
+					{
+						angle = step;
+						animationIcon.InvalidateIcon = false;
+					}
+					animationIcon.UpdateAnimation(angle);
+					Refresh(); //paint one frame
+					angle += step;
+				}
+
+				animationIcon = null;
+				Refresh(); //erase last frame
+			}
+		}
+
+		public void DisplayAnimationChar() 
+		{
+			if( animationChar != null)
+			{
+				double start = 0.0;
+				double end = Math.PI/2;
+				double step = (end-start)/ANIMATIONLENGTH;
+
+				double angle = step;
+				while ( angle <= end )
+				{
+					Thread.Sleep(20);
+					if ( animationChar.InvalidateChar ) 
+					{
+						angle = step;
+						animationChar.InvalidateChar = false;
+					}
+					animationChar.UpdateAnimation(angle);
+					Refresh(); //paint one frame
+					angle += step;
+				}
+
+				animationChar = null;
+				Refresh(); //erase last frame
+			}
+		}
+
+		///////////////////
+		protected override void OnPaint(System.Windows.Forms.PaintEventArgs pe)
+		{
+			Graphics g = pe.Graphics; //get the graphics
+
+			//paint animation
+			if ( animationChar != null) 
+				animationChar.DisplayAnimation(g);
+			if ( animationIcon != null) 
+				animationIcon.DisplayAnimation(g);
+
+			//data filling
+			if ( !dataFillingRectCurr.Equals(INVALIDRECT) )
+				g.FillRectangle( rectBrush, dataFillingRectCurr );
+		}
+	}
+}
