@@ -203,7 +203,7 @@ namespace PrivacyGuard
 
 				loginTable = new Hashtable();
 				string textstring;
-				StreamReader sr = File.OpenText("C:/VisualStudio/PrivacyGuard/status/config/current/cards.txt");
+				StreamReader sr = File.OpenText("status/config/current/cards.txt");
 				while((textstring = sr.ReadLine()) != null)
 				{
 					if(textstring.Equals("ae.com"))

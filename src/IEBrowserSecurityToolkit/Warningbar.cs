@@ -32,6 +32,7 @@ namespace PrivacyGuard.IEBrowserSecurityToolkit
         public const string WARNINGTEXT3 = "Your keyboard typing and mouse clicks are going directly to the web site.";
         
         public const int HIGHLIGHTMAX = 20;
+        public const int SLEEPTIME = 20;
 
         private PictureBox warningIcon;
 
@@ -46,8 +47,8 @@ namespace PrivacyGuard.IEBrowserSecurityToolkit
 
         private IEBrowser browser;
 
-        private string image_uri = @"C:\VisualStudio\PrivacyGuard\images\warning-small.png";
-        private string image_uri_2 = @"C:\VisualStudio\PrivacyGuard\images\warning-smaller.png";
+        private string image_uri = "images/warning-small.png";
+        private string image_uri_2 = "images/warning-smaller.png";
 
 
         private int highlightCounter = 0;

@@ -13,7 +13,7 @@ namespace PrivacyGuard.IEBrowserToolkit
         protected Label url;
         protected string urlBeingDisplayed;
 
-        private string image_uri = @"C:\VisualStudio\PrivacyGuard\images\addressbar.png";
+        private string image_uri = "images/addressbar.png";
 
         public Addressbar(IEBrowser b)
         {

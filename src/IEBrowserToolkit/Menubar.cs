@@ -8,7 +8,7 @@ namespace PrivacyGuard.IEBrowserToolkit
     public class Menubar : System.Windows.Forms.Panel
     {
         private PictureBox menu;
-        private string image_uri = @"C:\VisualStudio\PrivacyGuard\images\menubar.png";
+        private string image_uri = "images/menubar.png";
         
         public Menubar()
         {

@@ -92,7 +92,7 @@ namespace PrivacyGuard.IEBrowserToolkit
         // Save the fraud report to the disk
         private void button1_Click (object sender, System.EventArgs e)
         {
-            StreamWriter s = File.AppendText(@"C:\VisualStudio\PrivacyGuard\status\report.txt");
+            StreamWriter s = File.AppendText("status/report.txt");
             s.WriteLine("========== New Report ==========");
             s.WriteLine(this.textBox1.Text);
             s.WriteLine("========== End Report ==========");

@@ -11,8 +11,8 @@ namespace PrivacyGuard.IEBrowserToolkit
         
         private PictureBox status;
 
-        private string protected_image   = @"C:\VisualStudio\PrivacyGuard\images\protected_statusbar.png";
-        private string unprotected_image = @"C:\VisualStudio\PrivacyGuard\images\unprotected_statusbar.png";
+        private string protected_image   = "images/protected_statusbar.png";
+        private string unprotected_image = "images/unprotected_statusbar.png";
         
         public Statusbar()
         {

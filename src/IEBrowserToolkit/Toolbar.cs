@@ -25,20 +25,20 @@ namespace PrivacyGuard.IEBrowserToolkit
 		private System.Windows.Forms.PictureBox rest_tools;
 		private System.Windows.Forms.Button     report;
 		
-		private string enable_back_image	= "C:\\VisualStudio\\PrivacyGuard\\images\\enable_back.png";
-		private string active_back_image	= "C:\\VisualStudio\\PrivacyGuard\\images\\active_back.png";
+		private string enable_back_image	= "images/enable_back.png";
+		private string active_back_image	= "images/active_back.png";
 
-		private string enable_forw_image	= "C:\\VisualStudio\\PrivacyGuard\\images\\enable_forw.png";
-		private string active_forw_image	= "C:\\VisualStudio\\PrivacyGuard\\images\\active_forw.png";
+		private string enable_forw_image	= "images/enable_forw.png";
+		private string active_forw_image	= "images/active_forw.png";
 		
-		private string enable_reload_image	= "C:\\VisualStudio\\PrivacyGuard\\images\\enable_reload.png";
-		private string active_reload_image	= "C:\\VisualStudio\\PrivacyGuard\\images\\active_reload.png";
+		private string enable_reload_image	= "images/enable_reload.png";
+		private string active_reload_image	= "images/active_reload.png";
 		
-		private string enable_home_image	= "C:\\VisualStudio\\PrivacyGuard\\images\\enable_home.png";
-		private string active_home_image	= "C:\\VisualStudio\\PrivacyGuard\\images\\active_home.png";
+		private string enable_home_image	= "images/enable_home.png";
+		private string active_home_image	= "images/active_home.png";
 
-		private string stop_image			= "C:\\VisualStudio\\PrivacyGuard\\images\\stop_button.png";
-		private string rest_image			= "C:\\VisualStudio\\PrivacyGuard\\images\\rest_tools.png";
+		private string stop_image			= "images/stop_button.png";
+		private string rest_image			= "images/rest_tools.png";
 
 		public Toolbar(IEBrowser b) 
 		{

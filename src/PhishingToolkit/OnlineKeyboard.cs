@@ -10,7 +10,6 @@ namespace PrivacyGuard.PhishingAttacks
 	using PrivacyGuard.IEBrowserToolkit;
 	using PrivacyGuard.AnnotationToolkit;
 	using PrivacyGuard.PrivacyGuardUtils;
-	using PrivacyGuard.PhishingAttacks.OnlineKeyboardUtils;
 
 	public class OnlineKeyboard : System.Windows.Forms.Panel
 	{

@@ -24,7 +24,7 @@ namespace PrivacyGuard.PhishingAttacks
 		private void InitializeData() 
 		{
 
-			StreamReader r = File.OpenText("C:\\VisualStudio\\PrivacyGuard\\status\\config\\current\\phishing.txt");
+			StreamReader r = File.OpenText("status/config/current/phishing.txt");
 
 			for (int c=0; c<5; c++) 
 			{

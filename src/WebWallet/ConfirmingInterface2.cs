@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
-using PrivacyGuard.WebWallet.WebWalletToolkit.SiteReportBox;
+using static PrivacyGuard.WebWallet.SiteReportBox;
 using PrivacyGuard.PhishingAttacks;
 
 namespace PrivacyGuard.WebWallet.WebWalletToolkit

@@ -173,21 +173,21 @@ namespace PrivacyGuard.WebWallet
 					sslDescription.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 					if ( record.Ssl ) 
 					{
-						sslIcon.Image = Image.FromFile("C:\\VisualStudio\\PrivacyGuard\\images\\sitereport\\lock.gif");
+						sslIcon.Image = Image.FromFile("images/sitereport/lock.gif");
 						sslDescription.Text = "This site is secured with SSL technology.";
 					}
 					else
 					{
-						sslIcon.Image = Image.FromFile("C:\\VisualStudio\\PrivacyGuard\\images\\sitereport\\nonlock.gif");
+						sslIcon.Image = Image.FromFile("images/sitereport/nonlock.gif");
 						sslDescription.Text = "This site is NOT secured. The data transmission with this site is NOT protected.";
 						sslDescription.ForeColor = Color.Red;
 					}
 					reputeIcon.Location = new Point(5,75);
 					reputeIcon.Size = new Size(32,32);
 					if ( record.Reputed ) 
-						reputeIcon.Image = Image.FromFile("C:\\VisualStudio\\PrivacyGuard\\images\\sitereport\\globel-small.gif");
+						reputeIcon.Image = Image.FromFile("images/sitereport/globel-small.gif");
 					else 
-						reputeIcon.Image = Image.FromFile("C:\\VisualStudio\\PrivacyGuard\\images\\sitereport\\globel-small-gray.gif");
+						reputeIcon.Image = Image.FromFile("images/sitereport/globel-small-gray.gif");
 					regTime.Location = new Point( 45, 70 );
 					regTime.Size = new Size(WIDTH-45,15);
 					regTime.Font = new Font(WebWalletInterface.FONTNAME,
@@ -224,7 +224,7 @@ namespace PrivacyGuard.WebWallet
 						
 						certIcon.Location = new Point(5,120);
 						certIcon.Size = new Size(31,32);
-						certIcon.Image = Image.FromFile("C:\\VisualStudio\\PrivacyGuard\\images\\sitereport\\certificate.gif");
+						certIcon.Image = Image.FromFile("images/sitereport/certificate.gif");
 						certDescription.Location = new Point(45,120);
 						certDescription.Size = new Size(WIDTH-45,40);
 						string[] names = record.Certs;

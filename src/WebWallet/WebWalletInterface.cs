@@ -40,6 +40,8 @@ namespace PrivacyGuard.WebWallet
 		{
 			get => inputInterface;
 		}
+		//shown in place of the input interface where no login form is detected
+		private PrivacyGuard.WebWallet.WebWalletToolkit.ErrorInterface errorInterface;
 		//card folder
 		private PrivacyGuard.WebWallet.WebWalletToolkit.CardFolder cardfolder;
 		public PrivacyGuard.WebWallet.WebWalletToolkit.CardFolder Cardfolder
@@ -64,8 +66,12 @@ namespace PrivacyGuard.WebWallet
 				new PrivacyGuard.WebWallet.WebWalletToolkit.DataInputInterface(this);
 			cardfolder = 
 				new PrivacyGuard.WebWallet.WebWalletToolkit.CardFolder(this);
+			errorInterface =
+				new PrivacyGuard.WebWallet.WebWalletToolkit.ErrorInterface(this);
 			inputInterface.Location = new Point(INPUTFACEX, INPUTFACEY);
+			cardfolder.LogincardFolder.SelectedIndexChanged += new System.EventHandler(cardfolder_SelectedIndexChanged);
 			this.Controls.Add(titlebar);
+			this.Controls.Add(errorInterface);
 			this.Controls.Add(inputInterface);
 			this.Controls.Add(cardfolder);
 		}
@@ -77,6 +83,21 @@ namespace PrivacyGuard.WebWallet
 			inputInterface.UpdateDisplay();
 			cardfolder.Show();
 			cardfolder.UpdateDisplay();
+			if (inputInterface.DataSubmission == null)
+			{
+				inputInterface.Hide();
+				errorInterface.UpdateDisplay();
+				errorInterface.Show();
+			}
+			else
+				errorInterface.Hide();
+		}
+
+		// a card picked from the folder takes the place of the error interface
+		private void cardfolder_SelectedIndexChanged(object sender, System.EventArgs e)
+		{
+			errorInterface.Hide();
+			inputInterface.Show();
 		}
 
 

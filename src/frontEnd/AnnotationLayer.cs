@@ -56,6 +56,7 @@ namespace PrivacyGuard
 			InitializeComponent();
 
 			SetStyle(ControlStyles.DoubleBuffer, true);
+			CreateHandle();
 		}
 
 		/// <summary>
@@ -96,6 +97,7 @@ namespace PrivacyGuard
 		{
 			if( animationIcon != null)
 			{
+				ShowLayer(true);
 				double start = 0.0;
 				double end = 1.0;
 				double step = (end-start)/ANIMATIONLENGTH;
@@ -116,6 +118,7 @@ namespace PrivacyGuard
 
 				animationIcon = null;
 				Refresh(); //erase last frame
+				ShowLayer(false);
 			}
 		}
 
@@ -123,6 +126,7 @@ namespace PrivacyGuard
 		{
 			if( animationChar != null)
 			{
+				ShowLayer(true);
 				double start = 0.0;
 				double end = Math.PI/2;
 				double step = (end-start)/ANIMATIONLENGTH;
@@ -143,7 +147,44 @@ namespace PrivacyGuard
 
 				animationChar = null;
 				Refresh(); //erase last frame
+				ShowLayer(false);
 			}
+		}
+
+		public void DisplayDataFilling(Rectangle from, Rectangle to)
+		{
+			ShowLayer(true);
+			for (int i = 1; i <= DATAFILLINGLENGTH; i++)
+			{
+				Thread.Sleep(20);
+				dataFillingRectCurr = new Rectangle(
+					from.X + (to.X - from.X) * i / DATAFILLINGLENGTH,
+					from.Y + (to.Y - from.Y) * i / DATAFILLINGLENGTH,
+					from.Width + (to.Width - from.Width) * i / DATAFILLINGLENGTH,
+					from.Height + (to.Height - from.Height) * i / DATAFILLINGLENGTH);
+				Refresh(); //paint one frame
+			}
+
+			dataFillingRectCurr = INVALIDRECT;
+			Refresh(); //erase last frame
+			ShowLayer(false);
+		}
+
+		// On X11 a TransparencyKey window is opaque and takes every click,
+		// so the layer is shown only while it paints an animation.
+		private void ShowLayer(bool show)
+		{
+			if (InvokeRequired)
+				Invoke(new Action<bool>(ShowLayer), show);
+			else if (show)
+				Show();
+			else if (animationIcon == null && animationChar == null && dataFillingRectCurr.Equals(INVALIDRECT))
+				Hide();
+		}
+
+		protected override bool ShowWithoutActivation
+		{
+			get { return true; }
 		}
 
 		///////////////////

@@ -11,9 +11,10 @@ using PrivacyGuard.IEBrowserSecurityToolkit;
 using System.Collections.Generic;
 using PrivacyGuard.IEBrowserToolkit;
 using PrivacyGuard.AnnotationToolkit;
-using PrivacyGuard.BackEndImpl.History;
+using PrivacyGuard.BackEndImpl;
+using static PrivacyGuard.BackEndImpl.History;
 using PrivacyGuard.WebWallet.WebWalletToolkit;
-using PrivacyGuard.BackEndImpl.ReputationEvaluator;
+using static PrivacyGuard.BackEndImpl.ReputationEvaluator;
 using PrivacyGuard.WebWallet;
 
 namespace PrivacyGuard.PhishingAttacks
@@ -23,7 +24,7 @@ namespace PrivacyGuard.PhishingAttacks
         private IEBrowser browser;
         private PrivacyGuard.IEBrowserSecurityToolkit.Warningbar warningbar;
         private PrivacyGuard.IEBrowserToolkit.BrowsingPanel browsingPanel;
-        private WebWalletInterface webwallet = null;
+        private WebWallet.WebWalletInterface webwallet = null;
         private bool enlarged = false;
 
         //Main GUI Components
@@ -227,7 +228,7 @@ namespace PrivacyGuard.PhishingAttacks
             {
                 if (webwallet == null)
                 {
-                    webwallet = new WebWalletInterface(browser);
+                    webwallet = new WebWallet.WebWalletInterface(browser);
                     this.Controls.Add(webwallet);
                     webwallet.UpdateDisplay();
                     webwallet.Hide();

@@ -48,12 +48,12 @@ namespace PrivacyGuard.BackEndImpl
 			/// <returns> star images </returns>
 			public string GetRatingImage()
 			{
-				if(rating == 0) return "C:\\VisualStudio\\PrivacyGuard\\images\\stars-0-0.gif";
-				else if(rating == 0.5) return "C:\\VisualStudio\\PrivacyGuard\\images\\stars-0-5.gif";
-				else if(rating == 3.0) return "C:\\VisualStudio\\PrivacyGuard\\images\\stars-3-0.gif";
-				else if(rating == 4.0) return "C:\\VisualStudio\\PrivacyGuard\\images\\stars-4-0.gif";
-				else if(rating == 5.0) return "C:\\VisualStudio\\PrivacyGuard\\images\\stars-5-0.gif";
-				else return "C:\\VisualStudio\\PrivacyGuard\\images\\stars-0-0.gif";
+				if(rating == 0) return "images/stars-0-0.gif";
+				else if(rating == 0.5) return "images/stars-0-5.gif";
+				else if(rating == 3.0) return "images/stars-3-0.gif";
+				else if(rating == 4.0) return "images/stars-4-0.gif";
+				else if(rating == 5.0) return "images/stars-5-0.gif";
+				else return "images/stars-0-0.gif";
 			}
 			/// <summary>
 			/// Return TRUE is this domain is a trusted web site

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using mshtml;
-using SHDocVw;
 using PrivacyGuard.BackEndImpl;
 
 namespace PrivacyGuard.ConfirmationToolkit

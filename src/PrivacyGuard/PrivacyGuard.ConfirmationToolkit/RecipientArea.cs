@@ -4,7 +4,7 @@ using System.Collections;
 using System.Windows.Forms;
 using System.ComponentModel;
 using PrivacyGuard.BackEndImpl;
-using PrivacyGuard.BackEndImpl.ReputationEvaluator;
+using static PrivacyGuard.BackEndImpl.ReputationEvaluator;
 using History = PrivacyGuard.BackEndImpl.History;
 
 namespace PrivacyGuard.ConfirmationToolkit

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Text.RegularExpressions;
 
-using SHDocVw;
 using AxSHDocVw;
 using mshtml;
 using PrivacyGuard.IEBrowserSecurityToolkit;

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Media;
 using System.Collections;
 
-using SHDocVw;
 using mshtml;
 using PrivacyGuard.IEBrowserSecurityToolkit;
 using PrivacyGuard.AnnotationToolkit;
@@ -16,7 +15,7 @@ namespace PrivacyGuard.UserStudyToolkit
 		public const int FIXEDY = 250;
 		public const float FONTSIZE = 8.25f;
 		public const string FONTNAME = "Microsoft Sans Serif";
-		private string image_uri = "C:\\VisualStudio\\PrivacyGuard\\images\\userstudy\\inbox_header.png";
+		private string image_uri = "images/userstudy/inbox_header.png";
 		private PictureBox header;
 		private Panel emaillist;
 		private string currentEmailurl;

@@ -9,7 +9,7 @@ namespace PrivacyGuard.UserStudyToolkit
 	/// </summary>
 	public class EmailStorage
 	{
-		private string defaultEmailUrl = "C:\\VisualStudio\\PrivacyGuard\\emails\\welcome.html";
+		private string defaultEmailUrl = "emails/welcome.html";
 		private ArrayList emails;
 		private ArrayList dates;
 
@@ -36,50 +36,50 @@ namespace PrivacyGuard.UserStudyToolkit
 
 		private void InitializeData()
 		{
-			StreamReader sr = File.OpenText(@"C:\VisualStudio\PrivacyGuard\status\config\current\emails.txt");
+			StreamReader sr = File.OpenText("status/config/current/emails.txt");
 			string line;
 
 			while((line = sr.ReadLine()) != null)
 				if(line.Equals("ae.com"))
-					emails.Add (new Email("Fwd: Men's Clearance at American Eagle Outfitters", @"C:\VisualStudio\PrivacyGuard\emails\ae.html"));
+					emails.Add (new Email("Fwd: Men's Clearance at American Eagle Outfitters", "emails/ae.html"));
 				else if(line.Equals("amazon.com"))
-					emails.Add (new Email("Fwd: New Releases Update", @"C:\VisualStudio\PrivacyGuard\emails\amazon.html")); 
+					emails.Add (new Email("Fwd: New Releases Update", "emails/amazon.html")); 
 				else if(line.Equals("apple.com"))
-					emails.Add (new Email("Fwd: PowerBook G4 at Apple.com", @"C:\VisualStudio\PrivacyGuard\emails\apple.html")); 
+					emails.Add (new Email("Fwd: PowerBook G4 at Apple.com", "emails/apple.html")); 
 				else if(line.Equals("bestbuy.com"))
-					emails.Add (new Email("Fwd: Featured Digital Cameras at BestBuy", @"C:\VisualStudio\PrivacyGuard\emails\bestbuy.html")); 
+					emails.Add (new Email("Fwd: Featured Digital Cameras at BestBuy", "emails/bestbuy.html")); 
 				else if(line.Equals("bloomingdales.com"))
-					emails.Add (new Email("Fwd: Men's Sales at Bloomingdale's", @"C:\VisualStudio\PrivacyGuard\emails\bloomingdales.html")); 
+					emails.Add (new Email("Fwd: Men's Sales at Bloomingdale's", "emails/bloomingdales.html")); 
 				else if(line.Equals("buy.com"))
-					emails.Add (new Email("Fwd: Sporting Equipments at Buy.com", @"C:\VisualStudio\PrivacyGuard\emails\buy.html")); 
+					emails.Add (new Email("Fwd: Sporting Equipments at Buy.com", "emails/buy.html")); 
 				else if(line.Equals("compusa.com"))
-					emails.Add (new Email("Fwd: Recommanded Notebooks at CompUSA", @"C:\VisualStudio\PrivacyGuard\emails\compusa.html")); 
+					emails.Add (new Email("Fwd: Recommanded Notebooks at CompUSA", "emails/compusa.html")); 
 				else if(line.Equals("deepdiscountdvd.com"))
-					emails.Add (new Email("Fwd: DVD Bargains at DeepDiscountDVD", @"C:\VisualStudio\PrivacyGuard\emails\deepdiscountdvd.html")); 
+					emails.Add (new Email("Fwd: DVD Bargains at DeepDiscountDVD", "emails/deepdiscountdvd.html")); 
 				else if(line.Equals("dvdplanet.com"))
-					emails.Add (new Email("Fwd: Bargain DVD Deals at DVDPLANET", @"C:\VisualStudio\PrivacyGuard\emails\dvdplanet.html")); 
+					emails.Add (new Email("Fwd: Bargain DVD Deals at DVDPLANET", "emails/dvdplanet.html")); 
 				else if(line.Equals("ebgames.com"))
-					emails.Add (new Email("Fwd: Recommended XBOX games", @"C:\VisualStudio\PrivacyGuard\emails\ebgames.html")); 
+					emails.Add (new Email("Fwd: Recommended XBOX games", "emails/ebgames.html")); 
 				else if(line.Equals("hsn.com"))
-					emails.Add (new Email("Fwd: Fashion Watches at HSN", @"C:\VisualStudio\PrivacyGuard\emails\hsn.html")); 
+					emails.Add (new Email("Fwd: Fashion Watches at HSN", "emails/hsn.html")); 
 				else if(line.Equals("kbtoys.com"))
-					emails.Add (new Email("Fwd: Recommended Baby Books at KBtoys", @"C:\VisualStudio\PrivacyGuard\emails\kbtoys.html")); 
+					emails.Add (new Email("Fwd: Recommended Baby Books at KBtoys", "emails/kbtoys.html")); 
 				else if(line.Equals("kmart.com"))
-					emails.Add (new Email("Fwd: Featured MP3 Players at Kmart", @"C:\VisualStudio\PrivacyGuard\emails\kmart.html")); 
+					emails.Add (new Email("Fwd: Featured MP3 Players at Kmart", "emails/kmart.html")); 
 				else if(line.Equals("macys.com"))
-					emails.Add (new Email("Fwd: Macy*s's Recommended Men's Jeans", @"C:\VisualStudio\PrivacyGuard\emails\macys.html")); 
+					emails.Add (new Email("Fwd: Macy*s's Recommended Men's Jeans", "emails/macys.html")); 
 				else if(line.Equals("pcconnection.com"))
-					emails.Add (new Email("Fwd: Featured Scanners at PC Connection", @"C:\VisualStudio\PrivacyGuard\emails\pcconnection.html")); 
+					emails.Add (new Email("Fwd: Featured Scanners at PC Connection", "emails/pcconnection.html")); 
 				else if(line.Equals("radioshack.com"))
-					emails.Add (new Email("Fwd: Featured Televisions at RadioShack", @"C:\VisualStudio\PrivacyGuard\emails\radioshack.html")); 
+					emails.Add (new Email("Fwd: Featured Televisions at RadioShack", "emails/radioshack.html")); 
 				else if(line.Equals("staples.com"))
-					emails.Add (new Email("Fwd: Weekly Deals at Staples", @"C:\VisualStudio\PrivacyGuard\emails\staples.html")); 
+					emails.Add (new Email("Fwd: Weekly Deals at Staples", "emails/staples.html")); 
 				else if(line.Equals("target.com"))
-					emails.Add (new Email("Fwd: Featured DVD Players at Target", @"C:\VisualStudio\PrivacyGuard\emails\target.html")); 
+					emails.Add (new Email("Fwd: Featured DVD Players at Target", "emails/target.html")); 
 				else if(line.Equals("travelocity.com"))
-					emails.Add (new Email("Fwd: Travelocity FareWatcher Service", @"C:\VisualStudio\PrivacyGuard\emails\travelocity.html")); 
+					emails.Add (new Email("Fwd: Travelocity FareWatcher Service", "emails/travelocity.html")); 
 				else if(line.Equals("yahoo.com"))
-					emails.Add (new Email("Fwd: Recommended Digital Cameras at Yahoo! Shopping", @"C:\VisualStudio\PrivacyGuard\emails\yahoo.html")); 
+					emails.Add (new Email("Fwd: Recommended Digital Cameras at Yahoo! Shopping", "emails/yahoo.html")); 
 
 
 

@@ -14,7 +14,7 @@ namespace PrivacyGuard.AnnotationToolkit
 
         protected Boolean invalidateIcon = false;
 
-        private String icon_uri = @"C:\VisualStudio\PrivacyGuard\images\warning-smaller.png";
+        private String icon_uri = "images/warning-smaller.png";
 
 
         public AnimationIcon(Point o, Point d)

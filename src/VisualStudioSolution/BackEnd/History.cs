@@ -41,7 +41,7 @@ namespace PrivacyGuard.BackEndImpl
         private void InitializeHistory()
         {
             ArrayList nohistorylist = new ArrayList();
-            StreamReader sr = File.OpenText(@"C:\VisualStudio\PrivacyGuard\status\config\current\nohistory.txt");
+            StreamReader sr = File.OpenText("status/config/current/nohistory.txt");
             for (string l = sr.ReadLine(); l != null; l = sr.ReadLine())
                 nohistorylist.Add(l);
             sr.Close();

@@ -9,7 +9,7 @@ namespace PrivacyGuard.WebWallet.WebWalletToolkit
 		private Label title;
 		private PictureBox close;
 		
-		private string image_uri = "C:\\VisualStudio\\PrivacyGuard\\images\\close.gif";
+		private string image_uri = "images/close.gif";
 		private LinkLabel user;
 		private LinkLabel help;
 		

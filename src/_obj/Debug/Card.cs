@@ -4,8 +4,7 @@ namespace PrivacyGuard.WebWallet.WebWalletToolkit.CardToolkit
     using System.Drawing;
     using System.Windows.Forms;
     using PrivacyGuard.WebWallet.InlineProtectionToolkit.SensitiveData;
-    using PrivacyGuard.BackEndImpl.ReputationEvaluator;
-    using PrivacyGuard.WebWallet.Properties;
+    using static PrivacyGuard.BackEndImpl.ReputationEvaluator;
 	
 	public abstract class Card : Panel
 	{

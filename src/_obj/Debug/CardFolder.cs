@@ -3,7 +3,6 @@ namespace PrivacyGuard.WebWallet.WebWalletToolkit
     using System.Drawing;
     using System.Windows.Forms;
     using PrivacyGuard.WebWallet.WebWalletToolkit.CardToolkit;
-    using PrivacyGuard.BackEndImpl.SecureStorage;
 	
 	public class CardFolder : Panel
 	{

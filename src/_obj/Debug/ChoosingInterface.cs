@@ -4,7 +4,6 @@ namespace PrivacyGuard.WebWallet.WebWalletToolkit
     using System.Drawing;
     using System.Windows.Forms;
     using PrivacyGuard.WebWallet.InlineProtectionToolkit.SensitiveData;
-    using PrivacyGuard.WebWallet.Properties;
 	
 	public class ChoosingInterface : Panel
 	{

@@ -6,7 +6,6 @@ namespace PrivacyGuard.WebWallet.WebWalletToolkit.CardToolkit
     using System.Windows.Forms;
     using mshtml;
     using PrivacyGuard.WebWallet.InlineProtectionToolkit.SensitiveData;
-    using PrivacyGuard.WebWallet.Properties;
 	
 	public class NewLoginCard : Card
 	{

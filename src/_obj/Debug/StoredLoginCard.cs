@@ -7,7 +7,6 @@ namespace PrivacyGuard.WebWallet.WebWalletToolkit.CardToolkit
     using mshtml;
     using PrivacyGuard.WebWallet.InlineProtectionToolkit.SensitiveData;
     using SecureStorage = PrivacyGuard.BackEndImpl.SecureStorage;
-    using PrivacyGuard.WebWallet.Properties;
 	
 	public class StoredLoginCard : Card
 	{

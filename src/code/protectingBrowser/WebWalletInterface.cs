@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using mshtml;
 using System.Threading;
 using PrivacyGuard.PrivacyGuardUtils;
-using PrivacyGuard.WebWallet.Settings;
 using PrivacyGuard.WebWallet.InlineProtectionToolkit.SensitiveData;
 using PrivacyGuard.WebWallet.WebWalletToolkit;
 using PrivacyGuard.WebWallet.WebWalletToolkit.CardToolkit;
@@ -118,7 +117,7 @@ namespace PrivacyGuard.PhishingAttacks
 			private LinkLabel user;
 			private LinkLabel help;
 
-			private string image_uri="C:\\VisualStudio\\PrivacyGuard\\images\\close.gif";
+			private string image_uri="images/close.gif";
 
 			public Titlebar(WebWalletInterface w)
 			{

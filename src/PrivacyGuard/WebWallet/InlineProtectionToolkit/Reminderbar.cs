@@ -42,7 +42,7 @@ namespace PrivacyGuard.WebWallet.InlineProtectionToolkit
 		public const string R3TEXT = "Login password is a piece of sensitive information. Always use the Web Wallet to submit it; Never provide it directly at the web site.";
 
 		private int stepY = 4;
-		private string image_uri = "C:\\VisualStudio\\PrivacyGuard\\images\\protect.png";
+		private string image_uri = "images/protect.png";
 		private PictureBox reminderIcon;
 		private Label reminder1;
 		private Label reminder2;

@@ -5,6 +5,13 @@ using mshtml;
 namespace PrivacyGuard.WebWallet.InlineProtectionToolkit.SensitiveData
 {
 	/// <summary>
+	/// Base of the sensitive data that a protected web form requests.
+	/// </summary>
+	public abstract class SensitiveData
+	{
+	}
+
+	/// <summary>
 	/// Structure for login forms with single-factor authentication.
 	/// </summary>
 	public class LoginToken : SensitiveData

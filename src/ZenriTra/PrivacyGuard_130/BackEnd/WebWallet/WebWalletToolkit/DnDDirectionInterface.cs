@@ -1,7 +1,6 @@
 using System.Drawing;
 using System.Windows.Forms;
 using PrivacyGuard;
-using PrivacyGuard.BackEndImpl.SecureStorage;
 
 
 namespace PrivacyGuard.WebWallet.WebWalletToolkit
@@ -22,7 +21,7 @@ namespace PrivacyGuard.WebWallet.WebWalletToolkit
 		public const int LABELH = 15;
 		public const int VALUEH = 30;
 
-		private string image_uri = "C:\\VisualStudio\\PrivacyGuard\\images\\dragdrop.gif";
+		private string image_uri = "images/dragdrop.gif";
 
 
 		// Controls

@@ -1,4 +1,3 @@
-using PrivacyGuard.WebWallet.WebWalletToolkit.Transition;
 using System.Windows.Forms;
 
 namespace PrivacyGuard.WebWallet.WebWalletToolkit
