@@ -112,8 +112,10 @@ namespace AxSHDocVw
 			}
 			current = pendingIndex;
 
+			SuspendLayout();
 			Controls.Clear();
 			document = new HTMLDocumentClass(url, Read(new Uri(url)), this);
+			ResumeLayout(false);
 			PerformLayout();
 			Invalidate();
 
