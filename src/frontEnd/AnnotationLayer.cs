@@ -176,9 +176,15 @@ namespace PrivacyGuard
 		{
 			if (InvokeRequired)
 				Invoke(new Action<bool>(ShowLayer), show);
-			else if (show)
+			else if (show && !Visible)
+			{
+				Form active = Form.ActiveForm;
+				Owner = active;
 				Show();
-			else if (animationIcon == null && animationChar == null && dataFillingRectCurr.Equals(INVALIDRECT))
+				if (active != null)
+					active.Activate();
+			}
+			else if (!show && animationIcon == null && animationChar == null && dataFillingRectCurr.Equals(INVALIDRECT))
 				Hide();
 		}
 
@@ -186,6 +192,7 @@ namespace PrivacyGuard
 		{
 			get { return true; }
 		}
+
 
 		///////////////////
 		protected override void OnPaint(System.Windows.Forms.PaintEventArgs pe)
