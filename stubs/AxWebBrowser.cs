@@ -118,6 +118,8 @@ namespace AxSHDocVw
 			ResumeLayout(false);
 			PerformLayout();
 			Invalidate();
+			if (Form.ActiveForm != null && Form.ActiveForm == FindForm())
+				Focus();
 
 			if (NavigateComplete2 != null)
 				NavigateComplete2(this, new DWebBrowserEvents2_NavigateComplete2Event(url));
