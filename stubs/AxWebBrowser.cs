@@ -42,7 +42,7 @@ namespace AxSHDocVw
 	{
 		private const int MARGIN = 8;
 		private static readonly string webFolder =
-			Path.Combine(Path.GetDirectoryName(typeof(AxWebBrowser).Assembly.Location), "web");
+			Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "web");
 
 		private readonly List<string> history = new List<string>();
 		private int current = -1;

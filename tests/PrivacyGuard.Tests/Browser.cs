@@ -19,6 +19,7 @@ namespace PrivacyGuard.Tests
 	{
 		public static IEBrowser Start()
 		{
+			Application.ThreadException += delegate(object sender, ThreadExceptionEventArgs e) { Console.WriteLine(e.Exception); };
 			Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
 			IEBrowser b = new IEBrowser();
 			b.Show();
@@ -52,6 +53,42 @@ namespace PrivacyGuard.Tests
 		{
 			b.GotoUrl(url);
 			Until(() => b.GetBrowsingWindow().LocationURL == url);
+		}
+
+		public static void Key(IEBrowser b, Keys key)
+		{
+			Message msg = new Message();
+			Invoke(b, "ProcessCmdKey", msg, key);
+			Application.DoEvents();
+		}
+
+		// a mouse event on the page, in the browsing window's coordinates
+		public static void Mouse(IEBrowser b, string method, int x, int y)
+		{
+			Invoke(b.GetBrowsingWindow(), method, new MouseEventArgs(MouseButtons.Left, 1, x, y, 0));
+		}
+
+		public static List<TextBox> PageFields(IEBrowser b)
+		{
+			return All<TextBox>(b.GetBrowsingWindow());
+		}
+
+		// answers the next modal dialog of type T from inside its own message loop
+		public static void OnDialog<T>(Action<T> answer) where T : Form
+		{
+			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+			timer.Interval = 20;
+			timer.Tick += delegate
+			{
+				foreach (Form f in Application.OpenForms)
+					if (f is T && f.Visible)
+					{
+						timer.Stop();
+						answer((T)f);
+						return;
+					}
+			};
+			timer.Start();
 		}
 
 		public static T Field<T>(object o, string name)
