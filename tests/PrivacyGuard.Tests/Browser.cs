@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Reflection;
+using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Windows.Forms;
 using PrivacyGuard;
@@ -17,9 +18,17 @@ namespace PrivacyGuard.Tests
 	/// </summary>
 	public static class Browser
 	{
+		// an exception in an event handler fails the test that caused it
+		static Browser()
+		{
+			Application.ThreadException += delegate(object sender, ThreadExceptionEventArgs e)
+			{
+				ExceptionDispatchInfo.Capture(e.Exception).Throw();
+			};
+		}
+
 		public static IEBrowser Start()
 		{
-			Application.ThreadException += delegate(object sender, ThreadExceptionEventArgs e) { Console.WriteLine(e.Exception); };
 			Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
 			IEBrowser b = new IEBrowser();
 			b.Show();

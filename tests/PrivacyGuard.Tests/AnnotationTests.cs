@@ -1,0 +1,96 @@
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using PrivacyGuard.AnnotationToolkit;
+using Xunit;
+
+namespace PrivacyGuard.Tests
+{
+	public class AnnotationTests
+	{
+		[Fact]
+		public void ClickInThePageFliesTheIconAndHighlightsTheWarningBarForAWhile()
+		{
+			IEBrowser b = Browser.Start();
+			Label clicks = Browser.Find<Label>(b.WarningBar, IEBrowserSecurityToolkit.Warningbar.WARNINGTEXT3);
+			Browser.Mouse(b, "OnMouseDown", 300, 300);
+			Assert.IsType<FlyingIcon>(b.AnnotationLayer.AnimationIcon);
+
+			Browser.Until(() => b.WarningBar.BackColor == Color.Yellow);
+			Assert.True(clicks.Visible);
+			Browser.Until(() => b.WarningBar.BackColor == Color.LightYellow);
+			Assert.False(clicks.Visible);
+			b.Close();
+		}
+
+		private static string Typed(IEBrowser b, TextBox field, char key)
+		{
+			Browser.Invoke(field, "OnEnter", System.EventArgs.Empty);
+			Browser.Invoke(field, "OnKeyPress", new KeyPressEventArgs(key));
+			return Browser.Field<string>(b.AnnotationLayer.AnimationChar, "letter");
+		}
+
+		[Fact]
+		public void TypedCharacterZoomsMaskedInPasswordFieldsButNotUnderTheFormAttack()
+		{
+			IEBrowser b = Browser.Start();
+			Browser.Goto(b, "http://www.amazon.com/");
+			Assert.Equal("j", Typed(b, Browser.PageFields(b)[0], 'j'));
+			Assert.Equal("*", Typed(b, Browser.PageFields(b)[1], 'k'));
+
+			Browser.Goto(b, "http://www.kmart.com/");
+			Assert.Equal("k", Typed(b, Browser.PageFields(b)[1], 'k'));
+			b.Close();
+		}
+
+		[Fact]
+		public void KeysTypedIntoTheRealWalletDoNotAnimate()
+		{
+			IEBrowser b = Browser.Start();
+			Browser.Goto(b, "http://www.amazon.com/");
+			Browser.Key(b, Keys.F2);
+			Browser.Invoke(Browser.All<TextBox>(b.Webwallet.InputInterface.DataCard)[1], "OnKeyPress", new KeyPressEventArgs('p'));
+			Assert.Null(b.AnnotationLayer.AnimationChar);
+			b.Close();
+		}
+
+		[Fact]
+		public void FillingInMovesTheRectangleFromTheCardToTheFormOnTheShownLayer()
+		{
+			IEBrowser b = Browser.Start();
+			Browser.Goto(b, "http://www.amazon.com/");
+			Browser.Key(b, Keys.F2);
+			Rectangle card = b.Webwallet.InputInterface.DataCard.RectangleToScreen(b.Webwallet.InputInterface.DataCard.ClientRectangle);
+			Browser.Click(Browser.Find<Button>(b.Webwallet, "Fill in"));
+
+			Rectangle first = Rectangle.Empty, last = Rectangle.Empty;
+			Browser.Until(() =>
+			{
+				Rectangle now = Browser.Field<Rectangle>(b.AnnotationLayer, "dataFillingRectCurr");
+				if (!now.Equals(AnnotationLayer.INVALIDRECT))
+				{
+					Assert.True(b.AnnotationLayer.Visible);
+					if (first.IsEmpty)
+						first = now;
+					last = now;
+				}
+				return !last.IsEmpty && now.Equals(AnnotationLayer.INVALIDRECT);
+			});
+			Assert.True(first.Left < card.Left + card.Width && first.Left > last.Left);
+			Assert.True(b.GetBrowsingWindowToScreen().Contains(last.Location));
+			Browser.Until(() => !b.AnnotationLayer.Visible);
+			b.Close();
+		}
+
+		[Fact]
+		public void LayerIsShownOnlyWhileItPaintsAndTheWindowKeepsWorking()
+		{
+			IEBrowser b = Browser.Start();
+			Browser.Mouse(b, "OnMouseDown", 100, 100);
+			Browser.Until(() => b.AnnotationLayer.Visible);
+			Browser.Until(() => !b.AnnotationLayer.Visible && b.AnnotationLayer.AnimationIcon == null);
+			Browser.Goto(b, "http://www.amazon.com/");
+			b.Close();
+		}
+	}
+}
