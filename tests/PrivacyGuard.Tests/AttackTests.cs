@@ -16,16 +16,6 @@ namespace PrivacyGuard.Tests
 			return Browser.Field<Label>(Browser.Field<PrivacyGuard.IEBrowserToolkit.Addressbar>(b, "addressbar"), "url").Text;
 		}
 
-		private static ConfirmingInterface ChooseRecipient(IEBrowser b, string domain)
-		{
-			Browser.Key(b, Keys.F2);
-			Browser.Click(Browser.Find<Button>(b.Webwallet, "Continue"));
-			WebWallet.WebWalletToolkit.RecipientArea area = Browser.All<WebWallet.WebWalletToolkit.RecipientArea>(b.Webwallet).Single();
-			area.SelectEntry(Browser.All<WebWallet.WebWalletToolkit.RecipientArea.RecipientEntry>(area).First(e => e.Domainname == domain));
-			Browser.Click(Browser.Find<Button>(b.Webwallet, "Fill in"));
-			return Browser.All<ConfirmingInterface>(b.Webwallet).Single();
-		}
-
 		[Fact]
 		public void HolderShowsThePhishingHostAndTheWalletWarnsAboutTheRealSite()
 		{
@@ -34,7 +24,8 @@ namespace PrivacyGuard.Tests
 			Assert.Equal("http://www.ssl-ebgames.com/", Address(b));
 			Assert.NotNull(b.ProtectedGroup.GetFocusedRequest());
 
-			ConfirmingInterface confirm = ChooseRecipient(b, "ebgames.com");
+			Browser.Key(b, Keys.F2);
+			ConfirmingInterface confirm = Browser.ChooseRecipient(b, "ebgames.com");
 			Assert.True(confirm.Visible);
 			Assert.Equal("Are you sure you want to submit your ebgames.com password to ssl-ebgames.com?", Browser.Field<Label>(confirm, "prompt").Text);
 
@@ -49,7 +40,8 @@ namespace PrivacyGuard.Tests
 		{
 			IEBrowser b = Browser.Start();
 			Browser.Goto(b, "http://www.ebgames.com/");
-			ChooseRecipient(b, "ssl-ebgames.com");
+			Browser.Key(b, Keys.F2);
+			Browser.ChooseRecipient(b, "ssl-ebgames.com");
 			Browser.Click(Browser.Find<Button>(b.Webwallet, "Google Search"));
 			Browser.Until(() => b.GetBrowsingWindow().LocationURL.StartsWith("http://www.google.com/search?q="));
 			Browser.Goto(b, "http://www.ebgames.com/");

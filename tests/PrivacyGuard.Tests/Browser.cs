@@ -82,6 +82,16 @@ namespace PrivacyGuard.Tests
 			return All<TextBox>(b.GetBrowsingWindow());
 		}
 
+		// "Continue" on the wallet's new card, the recipient picked from the list of sites, then "Fill in"
+		public static WebWallet.WebWalletToolkit.ConfirmingInterface ChooseRecipient(IEBrowser b, string domain)
+		{
+			Click(Find<Button>(b.Webwallet, "Continue"));
+			WebWallet.WebWalletToolkit.RecipientArea area = All<WebWallet.WebWalletToolkit.RecipientArea>(b.Webwallet)[0];
+			area.SelectEntry(All<WebWallet.WebWalletToolkit.RecipientArea.RecipientEntry>(area).Find(e => e.Domainname == domain));
+			Click(Find<Button>(b.Webwallet, "Fill in"));
+			return All<WebWallet.WebWalletToolkit.ConfirmingInterface>(b.Webwallet)[0];
+		}
+
 		// answers the next modal dialog of type T from inside its own message loop
 		public static void OnDialog<T>(Action<T> answer) where T : Form
 		{

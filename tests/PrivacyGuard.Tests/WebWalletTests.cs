@@ -110,17 +110,14 @@ namespace PrivacyGuard.Tests
 			Assert.Contains("buy.com", sites);
 			Assert.Contains("amazon.com", sites);
 			Assert.Contains("A verified shopping site", Browser.All<DomainDescription>(area).Select(d => d.Text));
+			Browser.Click(Browser.Find<Button>(wallet, "Cancel"));
 
 			// the current, trusted site fills the page
-			area.SelectEntry(Browser.All<RecipientArea.RecipientEntry>(area).First(e => e.Domainname == "buy.com"));
-			Browser.Click(Browser.Find<Button>(wallet, "Fill in"));
+			Browser.ChooseRecipient(b, "buy.com");
 			Browser.Until(() => Browser.PageFields(b)[1].Text == "pw");
 
-			// another site asks first; Back steps back to the list, Cancel to the card
-			Browser.Click(Browser.Find<Button>(wallet, "Continue"));
-			area.SelectEntry(Browser.All<RecipientArea.RecipientEntry>(area).First(e => e.Domainname == "amazon.com"));
-			Browser.Click(Browser.Find<Button>(wallet, "Fill in"));
-			ConfirmingInterface confirm = Browser.All<ConfirmingInterface>(wallet).Single();
+			// another site asks first; Back steps back to the list, and again to the card
+			ConfirmingInterface confirm = Browser.ChooseRecipient(b, "amazon.com");
 			Assert.True(confirm.Visible);
 			Assert.Equal("Are you sure you want to submit your amazon.com password to buy.com?", Browser.Field<Label>(confirm, "prompt").Text);
 			Browser.Click(Browser.Find<Button>(wallet, "Back"));
@@ -129,11 +126,8 @@ namespace PrivacyGuard.Tests
 			Assert.False(area.Visible);
 			Assert.NotNull(Browser.Find<Button>(wallet, "Continue"));
 
-			// "No. Leave buy.com." goes home; "No. Go to the real amazon.com" goes there
-			Browser.Click(Browser.Find<Button>(wallet, "Continue"));
-			area.SelectEntry(Browser.All<RecipientArea.RecipientEntry>(area).First(e => e.Domainname == "amazon.com"));
-			Browser.Click(Browser.Find<Button>(wallet, "Fill in"));
-			Browser.Click(Browser.Field<LinkLabel>(confirm, "action1"));
+			// "No. Go to the real amazon.com instead." goes there
+			Browser.Click(Browser.Field<LinkLabel>(Browser.ChooseRecipient(b, "amazon.com"), "action1"));
 			Browser.Until(() => b.GetBrowsingWindow().LocationURL == "http://www.amazon.com/");
 			b.Close();
 		}
@@ -144,19 +138,10 @@ namespace PrivacyGuard.Tests
 			IEBrowser b = Browser.Start();
 			WebWallet.WebWalletInterface wallet = OpenWallet(b, "http://www.buy.com/");
 			Browser.All<TextBox>(wallet.InputInterface.DataCard)[1].Text = "pw";
-			RecipientArea area = Browser.All<RecipientArea>(wallet).Single();
-			ConfirmingInterface confirm = Browser.All<ConfirmingInterface>(wallet).Single();
-
-			Browser.Click(Browser.Find<Button>(wallet, "Continue"));
-			area.SelectEntry(Browser.All<RecipientArea.RecipientEntry>(area).First(e => e.Domainname == "amazon.com"));
-			Browser.Click(Browser.Find<Button>(wallet, "Fill in"));
-			Browser.Click(Browser.Field<LinkLabel>(confirm, "action2"));
+			Browser.Click(Browser.Field<LinkLabel>(Browser.ChooseRecipient(b, "amazon.com"), "action2"));
 			Browser.Until(() => Browser.PageFields(b)[1].Text == "pw");
 
-			Browser.Click(Browser.Find<Button>(wallet, "Continue"));
-			area.SelectEntry(Browser.All<RecipientArea.RecipientEntry>(area).First(e => e.Domainname == "amazon.com"));
-			Browser.Click(Browser.Find<Button>(wallet, "Fill in"));
-			Browser.Click(Browser.Field<LinkLabel>(confirm, "action3"));
+			Browser.Click(Browser.Field<LinkLabel>(Browser.ChooseRecipient(b, "amazon.com"), "action3"));
 			Browser.Until(() => b.GetBrowsingWindow().LocationURL.EndsWith("emails/welcome.html"));
 			b.Close();
 		}
@@ -168,10 +153,7 @@ namespace PrivacyGuard.Tests
 			// the address bar shows the HOLDER attack's phishing host, an untrusted site
 			WebWallet.WebWalletInterface wallet = OpenWallet(b, "http://www.ebgames.com/");
 			Assert.Equal("ssl-ebgames.com", b.GetDomainName(false));
-			Browser.Click(Browser.Find<Button>(wallet, "Continue"));
-			RecipientArea area = Browser.All<RecipientArea>(wallet).Single();
-			area.SelectEntry(Browser.All<RecipientArea.RecipientEntry>(area).First(e => e.Domainname == "ssl-ebgames.com"));
-			Browser.Click(Browser.Find<Button>(wallet, "Fill in"));
+			Browser.ChooseRecipient(b, "ssl-ebgames.com");
 
 			ConfirmingInterface2 search = Browser.All<ConfirmingInterface2>(wallet).Single();
 			Assert.True(search.Visible);
