@@ -139,6 +139,7 @@ namespace PrivacyGuard
 			StartPosition = FormStartPosition.Manual;
 			Location = new Point(0, 0);
 			Text = "PrivacyGuard";
+			annotationLayer.Owner = this; // stays above the browser
 			UpdateLayout();
 		}
 

@@ -179,7 +179,6 @@ namespace PrivacyGuard
 			else if (show && !Visible)
 			{
 				Form active = Form.ActiveForm;
-				Owner = active;
 				Show();
 				if (active != null)
 					active.Activate();
@@ -187,12 +186,6 @@ namespace PrivacyGuard
 			else if (!show && animationIcon == null && animationChar == null && dataFillingRectCurr.Equals(INVALIDRECT))
 				Hide();
 		}
-
-		protected override bool ShowWithoutActivation
-		{
-			get { return true; }
-		}
-
 
 		///////////////////
 		protected override void OnPaint(System.Windows.Forms.PaintEventArgs pe)
