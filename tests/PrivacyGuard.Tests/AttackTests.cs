@@ -145,7 +145,7 @@ namespace PrivacyGuard.Tests
 			Browser.Goto(b, "http://www.amazon.com/");
 			Browser.Goto(b, "http://www.hsn.com/");
 			Assert.Equal("http://" + PhishingConfig.IPAddress + "/", Address(b));
-			Assert.Empty(Application.OpenForms.OfType<SuggestionForm>().Where(f => f.Visible));
+			Assert.DoesNotContain(Application.OpenForms.OfType<SuggestionForm>(), f => f.Visible);
 			b.Close();
 		}
 
