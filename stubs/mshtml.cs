@@ -21,7 +21,6 @@ namespace mshtml
 
 	public interface IHTMLElementCollection : IEnumerable
 	{
-		int length { get; set; }
 	}
 
 	public interface IHTMLElement
@@ -90,7 +89,6 @@ namespace mshtml
 		int clientX { get; }
 		int clientY { get; }
 		int keyCode { get; set; }
-		object returnValue { get; set; }
 	}
 
 	public delegate bool HTMLDocumentEvents2_onclickEventHandler(IHTMLEventObj pEvtObj);
@@ -370,8 +368,6 @@ namespace mshtml
 			foreach (HTMLElementClass item in items)
 				Add(item);
 		}
-
-		public int length { get { return Count; } set { } }
 	}
 
 	public class HTMLEventObj : IHTMLEventObj
@@ -388,6 +384,5 @@ namespace mshtml
 		public int clientX { get; private set; }
 		public int clientY { get; private set; }
 		public int keyCode { get; set; }
-		public object returnValue { get; set; }
 	}
 }
