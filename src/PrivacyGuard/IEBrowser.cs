@@ -154,6 +154,7 @@ namespace PrivacyGuard
 		{
 			base.OnLoad(e);
 			inboxWindow.Show(this);
+			annotationLayer.Show();
 			GoHome();
 		}
 

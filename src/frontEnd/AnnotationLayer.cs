@@ -10,6 +10,7 @@ namespace PrivacyGuard
 	public class AnnotationLayer : System.Windows.Forms.Form
 	{
 		public static Rectangle INVALIDRECT = new Rectangle(-1,-1,-1,-1);
+		private static Point OFFSCREEN = new Point(-10000,-10000);
 		public const int ANIMATIONLENGTH = 10;
 		public const int DATAFILLINGLENGTH = 10;
 
@@ -89,7 +90,8 @@ namespace PrivacyGuard
 			TopMost = true;
 			TransparencyKey = SystemColors.Control;
 			Opacity = OPAQUE;
-			WindowState = FormWindowState.Maximized;
+			StartPosition = FormStartPosition.Manual;
+			Location = OFFSCREEN;
 		}
 		#endregion
 
@@ -170,21 +172,28 @@ namespace PrivacyGuard
 			ShowLayer(false);
 		}
 
-		// On X11 a TransparencyKey window is opaque and takes every click,
-		// so the layer is shown only while it paints an animation.
+		// On X11 a TransparencyKey window is opaque and takes every click, and a form takes the
+		// keyboard focus each time it is shown: the layer is shown once, off the screen, with the
+		// browser, and is moved over the screen only while it paints an animation.
 		private void ShowLayer(bool show)
 		{
 			if (InvokeRequired)
 				Invoke(new Action<bool>(ShowLayer), show);
-			else if (show && !Visible)
+			else if (show)
+				Bounds = Screen.PrimaryScreen.Bounds;
+			else if (animationIcon == null && animationChar == null && dataFillingRectCurr.Equals(INVALIDRECT))
+				Location = OFFSCREEN;
+		}
+
+		// WS_POPUP: the window manager neither focuses the layer nor keeps it on the screen
+		protected override CreateParams CreateParams
+		{
+			get
 			{
-				Form active = Form.ActiveForm;
-				Show();
-				if (active != null)
-					active.Activate();
+				CreateParams cp = base.CreateParams;
+				cp.Style |= unchecked((int)0x80000000);
+				return cp;
 			}
-			else if (!show && animationIcon == null && animationChar == null && dataFillingRectCurr.Equals(INVALIDRECT))
-				Hide();
 		}
 
 		///////////////////

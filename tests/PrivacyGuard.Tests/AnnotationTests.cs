@@ -69,7 +69,7 @@ namespace PrivacyGuard.Tests
 				Rectangle now = Browser.Field<Rectangle>(b.AnnotationLayer, "dataFillingRectCurr");
 				if (!now.Equals(AnnotationLayer.INVALIDRECT))
 				{
-					Assert.True(b.AnnotationLayer.Visible);
+					Assert.True(OnScreen(b));
 					if (first.IsEmpty)
 						first = now;
 					last = now;
@@ -78,17 +78,29 @@ namespace PrivacyGuard.Tests
 			});
 			Assert.True(first.Left < card.Left + card.Width && first.Left > last.Left);
 			Assert.True(b.GetBrowsingWindowToScreen().Contains(last.Location));
-			Browser.Until(() => !b.AnnotationLayer.Visible);
+			Browser.Until(() => !OnScreen(b));
 			b.Close();
 		}
 
+		private static bool OnScreen(IEBrowser b)
+		{
+			return Screen.PrimaryScreen.Bounds.IntersectsWith(b.AnnotationLayer.Bounds);
+		}
+
+		// the layer is mapped once: moving it over the screen takes the focus from nothing
 		[Fact]
-		public void LayerIsShownOnlyWhileItPaintsAndTheWindowKeepsWorking()
+		public void LayerCoversTheScreenOnlyWhileItPaintsAndThePageFieldKeepsTheFocus()
 		{
 			IEBrowser b = Browser.Start();
-			Browser.Mouse(b, "OnMouseDown", 100, 100);
-			Browser.Until(() => b.AnnotationLayer.Visible);
-			Browser.Until(() => !b.AnnotationLayer.Visible && b.AnnotationLayer.AnimationIcon == null);
+			Browser.Goto(b, "http://www.buy.com/");
+			TextBox field = Browser.PageFields(b)[0];
+			field.Focus();
+			Browser.Until(() => field.Focused);
+			Browser.Invoke(field, "OnKeyPress", new KeyPressEventArgs('a'));
+			Browser.Until(() => OnScreen(b));
+			Assert.True(field.Focused);
+			Browser.Until(() => !OnScreen(b) && b.AnnotationLayer.AnimationChar == null);
+			Assert.True(field.Focused);
 			Browser.Goto(b, "http://www.amazon.com/");
 			b.Close();
 		}
