@@ -305,6 +305,13 @@ namespace AxSHDocVw
 					text.ReadOnly = input.readOnly;
 					text.TextChanged += delegate { input.value = text.Text; };
 					text.KeyPress += delegate(object sender, KeyPressEventArgs e) { e.Handled = !document.RaiseKeyPress(input, e.KeyChar); };
+					// dropped text becomes the value, as Internet Explorer's inputs take it; read-only ones take none
+					text.AllowDrop = true;
+					text.DragEnter += delegate(object sender, DragEventArgs e)
+					{
+						e.Effect = !text.ReadOnly && e.Data.GetDataPresent(DataFormats.Text) ? DragDropEffects.Copy : DragDropEffects.None;
+					};
+					text.DragDrop += delegate(object sender, DragEventArgs e) { text.Text = (string)e.Data.GetData(DataFormats.Text); };
 					box = text;
 				}
 				string background = element.Style.Get("background-color");

@@ -216,6 +216,34 @@ namespace PrivacyGuard.Tests
 			b.Close();
 		}
 
+		// a drag as the panel starts it: the text in a data object, dropped where the input accepts it
+		private static void Drop(TextBox field, string text)
+		{
+			DragEventArgs e = new DragEventArgs(new DataObject(text), 0, 0, 0, DragDropEffects.Copy | DragDropEffects.Move, DragDropEffects.None);
+			Browser.Invoke(field, "OnDragEnter", e);
+			if (e.Effect != DragDropEffects.None)
+				Browser.Invoke(field, "OnDragDrop", e);
+		}
+
+		[Fact]
+		public void ValueDraggedFromThePanelIsSubmittedByThePageButReadOnlyInputsTakeNone()
+		{
+			IEBrowser b = Browser.Start();
+			WebWallet.WebWalletInterface wallet = OpenWallet(b, "http://www.kmart.com/");
+			wallet.Cardfolder.LogincardFolder.SelectedItem = "yahoo.com";
+			Browser.Click(Browser.Find<LinkLabel>(wallet, "Yes. Continue at sales-kmart-online.com."));
+			Assert.True(wallet.InputInterface.DndDirection.Visible);
+			Drop(Browser.PageFields(b)[0], Browser.Field<TextBox>(wallet.InputInterface.DndDirection, "idValue").Text);
+			Browser.Click(Browser.Find<Button>(b.GetBrowsingWindow(), "Sign In"));
+			Browser.Until(() => b.GetBrowsingWindow().LocationURL.Contains("email=demo_user&"));
+
+			Browser.Goto(b, "http://www.macys.com/");
+			TextBox password = Browser.PageFields(b)[1];
+			Drop(password, "demo_user");
+			Assert.Equal("", password.Text);
+			b.Close();
+		}
+
 		[Fact]
 		public void SiteReportShowsTheRecordOrUnrecognizedAndComparison()
 		{
