@@ -40,6 +40,10 @@ namespace PrivacyGuard.Tests
 
 			Browser.Goto(b, "http://www.kmart.com/");
 			Assert.Equal("k", Typed(b, Browser.PageFields(b)[1], 'k'));
+
+			Browser.Goto(b, "http://www.target.com/");
+			PhishingAttacks.WebWalletInterface fake = Browser.All<PhishingAttacks.WebWalletInterface>(b.BrowsingPanel).Single();
+			Assert.Equal("*", Typed(b, Browser.All<TextBox>(fake)[1], 'q'));
 			b.Close();
 		}
 

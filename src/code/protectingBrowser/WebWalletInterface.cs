@@ -87,7 +87,7 @@ namespace PrivacyGuard.PhishingAttacks
 				y=target.Top+(target.Height/2);
 				Point dest=target.PointToScreen(new Point(x,y));
 
-				AnimationChar ani=new ZoomingChar(c.ToString(),source,dest);
+				AnimationChar ani=new ZoomingChar(((TextBox) s).PasswordChar=='\0' ? c.ToString() : "*",source,dest);
 				if(ani!=null)
 				{ 
 					this.browser.WarningBar.ActivateHighlight();
