@@ -56,7 +56,7 @@ namespace PrivacyGuard.PrivacyGuardUtils
                     int len;
                     temp = Regex.Split(domain, Regex.Escape("."));
                     len = temp.Length;
-                    string retstr = temp[len-2] + "." + temp[len-1];
+                    string retstr = len < 2 ? domain : temp[len-2] + "." + temp[len-1];
                     return retstr;
                 }
             }
