@@ -262,7 +262,7 @@ namespace PrivacyGuard
 					{
 						loginTable.Add(macysd, new LoginRecord(macysid,macysp));
 					}
-					else if(textstring.Equals("pcconnect.com"))
+					else if(textstring.Equals("pcconnection.com"))
 					{
 						loginTable.Add(pcconnectiond, new LoginRecord(pcconnectionid,pcconnectionp));
 					}

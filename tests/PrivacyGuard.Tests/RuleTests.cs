@@ -19,6 +19,17 @@ namespace PrivacyGuard.Tests
 			storage.AddtoLookupTable("ssl-ebgames.com", "ebgames.com", "demo_user@mail.example", "pw");
 			Assert.Equal("pw", storage.ContainsLoginRecord("ssl-ebgames.com", "").Passwords[0]);
 			Assert.Null(storage.ContainsLoginRecord("ebgames.com", ""));
+
+			string cards = File.ReadAllText("status/config/current/cards.txt");
+			File.AppendAllText("status/config/current/cards.txt", "pcconnection.com\n");
+			try
+			{
+				Assert.Contains("pcconnection.com", new SecureStorage().getDomains().ToArray());
+			}
+			finally
+			{
+				File.WriteAllText("status/config/current/cards.txt", cards);
+			}
 		}
 
 		[Fact]
