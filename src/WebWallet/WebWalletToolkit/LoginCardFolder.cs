@@ -65,6 +65,7 @@ namespace PrivacyGuard.WebWallet.WebWalletToolkit
 		}
 		private void LoginCardFolder_SelectedIndexChanged(object sender,EventArgs e)
 		{
+			if(this.SelectedItem==null)return;
 			string itemselection=this.SelectedItem.ToString();
 			if(itemselection.Equals(this.currentSelection))return;
 			currentSelection=itemselection;
