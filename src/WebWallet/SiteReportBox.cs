@@ -159,6 +159,7 @@ namespace PrivacyGuard.WebWallet
 						nodescription.Font.Size);
 					nodescription.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
 					nodescription.ForeColor = Color.Red;
+					this.Controls.Add(domain);
 					this.Controls.Add(nodescription);
 					this.Size = new Size(WIDTH, 50);
 				}
