@@ -103,7 +103,7 @@ namespace PrivacyGuard
 			statusbar.Location = new Point(0, PAGEY + PAGEH);
 			addressbar = new PhishingAttacks.Addressbar(this);
 			addressbar.Location = new Point(0, PAGEY - addressbar.Height);
-			addressbar.UpdateUrl(browsingWindow.LocationURL);
+			addressbar.UpdateUrl("");
 			warningBar = new Warningbar(this);
 			reminderbar = new Reminderbar(PAGEY + Warningbar.FIXEDY);
 			reminderbar.Location = new Point(0, reminderbar.HidePositionY);
