@@ -24,7 +24,7 @@ namespace PrivacyGuard.Tests
 			File.AppendAllText("status/config/current/cards.txt", "pcconnection.com\n");
 			try
 			{
-				Assert.Contains("pcconnection.com", new SecureStorage().getDomains().ToArray());
+				Assert.NotNull(new SecureStorage().ContainsLoginRecord("pcconnection.com", ""));
 			}
 			finally
 			{
