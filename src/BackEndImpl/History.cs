@@ -51,7 +51,7 @@ namespace PrivacyGuard.BackEndImpl
                 Boolean nohistory = false;
                 for (int j = 0; j < nohistorylist.Count; j++)
                 {
-                    if (domains[i].Equals((string)nohistorylist[j]))
+                    if (domains[i].Equals(nohistorylist[j]))
                     {
                         nohistory = true;
                         break;

@@ -345,7 +345,7 @@ namespace PrivacyGuard
 				IDictionaryEnumerator ie =  loginTable.GetEnumerator();
 				while(ie.MoveNext())
 				{
-					l.Add((string)ie.Key);
+					l.Add(ie.Key);
 				}
 				l.Sort();
 				return l;

@@ -433,7 +433,7 @@ namespace PrivacyGuard.PhishingAttacks
                 while (ie.MoveNext())
                 {
                     RecipientEntry re = (RecipientEntry)ie.Current;
-                    re.Radiobutton.Checked = ( ((Object)re).Equals(e) );
+                    re.Radiobutton.Checked = ( re.Equals(e) );
                 }
             }
 
@@ -512,7 +512,7 @@ namespace PrivacyGuard.PhishingAttacks
                     domain.Text = domainname;
                     domain.Font = new Font(FONTNAME, domain.Font.Size, FontStyle.Bold);
                     int w = domain.PreferredWidth;
-                    int ct = (int)Math.Ceiling((double)w / (double)MAXDOMWIDTH);
+                    int ct = (int)Math.Ceiling((double)w / MAXDOMWIDTH);
                     domain.Size = new Size(MAXDOMWIDTH, HUNIT * ct);
                     domain.Click += new EventHandler(this.entry_Click);
                     domain.MouseMove += new MouseEventHandler(this.entry_MouseMove);
@@ -525,12 +525,12 @@ namespace PrivacyGuard.PhishingAttacks
                         description.LinkColor = Color.Red;
                     description.Font = new Font(FONTNAME, description.Font.Size,FontStyle.Italic);
                     w = description.PreferredWidth;
-                    ct = (int)Math.Ceiling((double)w / (double)MAXDESWIDTH);
+                    ct = (int)Math.Ceiling((double)w / MAXDESWIDTH);
                     description.Size = new Size(MAXDESWIDTH, HUNIT * ct);
 
-                    int tmp = domain.Height + description.Height;
-                    radiobutton.Location = new Point(5,(tmp-10)/2);
-                    this.Size = new Size(MAXWIDTH,tmp); 
+                    int entryheight = domain.Height + description.Height;
+                    radiobutton.Location = new Point(5,(entryheight-10)/2);
+                    this.Size = new Size(MAXWIDTH,entryheight); 
                     this.Controls.Add(radiobutton);
                     this.Controls.Add(domain);
                     this.Controls.Add(description);

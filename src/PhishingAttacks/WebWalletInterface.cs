@@ -82,7 +82,7 @@ namespace PrivacyGuard.PhishingAttacks
 				Point source =s.PointToScreen(new Point(x,y));
 
 				// locate target
-				BrowsingPanel target=(BrowsingPanel) this.browser.BrowsingPanel;
+				BrowsingPanel target=this.browser.BrowsingPanel;
 				x=target.Left+(target.Width/2);
 				y=target.Top+(target.Height/2);
 				Point dest=target.PointToScreen(new Point(x,y));

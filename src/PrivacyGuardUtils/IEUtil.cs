@@ -18,46 +18,37 @@ namespace PrivacyGuard.PrivacyGuardUtils
 	{
         public static string GetUrl(string domain)
         {
-            string url;
-            url = "http://www." + domain + "/";
-            return url;
+            return "http://www." + domain + "/";
         }
 
         public static string GetPhishingUrl(string url, string phishinghost)
         {
             string pattern = @"(\w+)://([^/]+)/(\S*)"; 
-            Match m;
-            m = Regex.Match(url, pattern, RegexOptions.IgnoreCase);
+            Match m = Regex.Match(url, pattern, RegexOptions.IgnoreCase);
             if (m.Success == true)
             {
                 string origpostfix = m.Groups[3].ToString();
-                string newUrl = "http://" + phishinghost + "/" + origpostfix;
-                return newUrl;
+                return "http://" + phishinghost + "/" + origpostfix;
             }
             return url;
         }
         public static string GetDomainName(string url)
         {
             string pattern = @"(\w+)://([^/]+)/(\S*)"; 
-            Match m;
-            m = Regex.Match(url, pattern, RegexOptions.IgnoreCase);
+            Match m = Regex.Match(url, pattern, RegexOptions.IgnoreCase);
             if (m.Success == true)
             {
                 string domain = m.Groups[2].ToString();
                 // Check IP address
                 string IPpattern = @"(\d+).(\d+).(\d+).(\d+)";
-                Match ms;
-                ms = Regex.Match(domain, IPpattern, RegexOptions.IgnoreCase);
+                Match ms = Regex.Match(domain, IPpattern, RegexOptions.IgnoreCase);
                 if (ms.Success == true)
                     return domain;
                 else
                 {
-                    string[] temp;
-                    int len;
-                    temp = Regex.Split(domain, Regex.Escape("."));
-                    len = temp.Length;
-                    string retstr = len < 2 ? domain : temp[len-2] + "." + temp[len-1];
-                    return retstr;
+                    string[] labels = Regex.Split(domain, Regex.Escape("."));
+                    int len = labels.Length;
+                    return len < 2 ? domain : labels[len-2] + "." + labels[len-1];
                 }
             }
             return null;
@@ -65,8 +56,7 @@ namespace PrivacyGuard.PrivacyGuardUtils
         public static string GetProtocolasPrefix(string url)
         {
             string pattern = @"(\w+)://([^/]+)/(\S*)"; 
-            Match m;
-            m = Regex.Match(url, pattern, RegexOptions.IgnoreCase);
+            Match m = Regex.Match(url, pattern, RegexOptions.IgnoreCase);
             if (m.Success == true)
                 return m.Groups[1].ToString();
             else
@@ -75,15 +65,13 @@ namespace PrivacyGuard.PrivacyGuardUtils
 
         public static AnimationIcon FormAnimationIcon(Warningbar warningBar, AxWebBrowser browsingWindow, Point p)
         {
-            // form the destinatin point
-            Point destP;
-
             IHTMLDocument2 doc = (IHTMLDocument2) browsingWindow.Document;
 			if (doc == null)
 				return null;
             
+            // form the destinatin point
             Rectangle afterClientRect = warningBar.RectangleToScreen(warningBar.ClientRectangle);
-            destP = new Point(afterClientRect.Left + afterClientRect.Width / 2, afterClientRect.Bottom);
+            Point destP = new Point(afterClientRect.Left + afterClientRect.Width / 2, afterClientRect.Bottom);
 
             return new FlyingIcon(p, destP);
         }
@@ -91,10 +79,8 @@ namespace PrivacyGuard.PrivacyGuardUtils
         public static AnimationIcon FormAnimationIcon(Warningbar warningBar, Point p)
         {
             // form the destinatin point
-            Point destP;
-
             Rectangle afterClientRect = warningBar.RectangleToScreen(warningBar.ClientRectangle);
-            destP = new Point(afterClientRect.Left + afterClientRect.Width / 2, afterClientRect.Bottom);
+            Point destP = new Point(afterClientRect.Left + afterClientRect.Width / 2, afterClientRect.Bottom);
 
             return new FlyingIcon(p, destP);
         }
@@ -102,7 +88,6 @@ namespace PrivacyGuard.PrivacyGuardUtils
 		public static AnimationChar FormAnimationChar(AxWebBrowser browsingWindow, string letter)
 		{
 			string sensitiveLetter = letter;
-			Point characterPoint, destP;
 			// for password window
 			bool confidential = true;
 			IEBrowser ieBrowser = (IEBrowser) browsingWindow.Parent.Parent;
@@ -121,7 +106,7 @@ namespace PrivacyGuard.PrivacyGuardUtils
 
 			if (activeElement is IHTMLInputElement)
 			{
-				IHTMLInputElement inputElement = (activeElement as IHTMLInputElement);
+				IHTMLInputElement inputElement = activeElement as IHTMLInputElement;
 				if (inputElement.type.Equals("password"))
 					if (confidential)
 						sensitiveLetter = "*";
@@ -130,11 +115,11 @@ namespace PrivacyGuard.PrivacyGuardUtils
 
 			// form destination point
 			Rectangle rect = browsingWindow.RectangleToScreen (browsingWindow.ClientRectangle);	
-			destP = new Point (rect.Left + rect.Width/2, rect.Top + rect.Height/2);
+			Point destP = new Point (rect.Left + rect.Width/2, rect.Top + rect.Height/2);
 			// form the source point
 
 				IHTMLRect charrect = ((IHTMLElement2)activeElement).getBoundingClientRect();	
-				characterPoint = new Point (charrect.left+rect.Left,charrect.top+rect.Top);	
+				Point characterPoint = new Point (charrect.left+rect.Left,charrect.top+rect.Top);	
 
 			return new ZoomingChar (sensitiveLetter, characterPoint, destP);
 		}

@@ -10,7 +10,7 @@ namespace PrivacyGuard.PrivacyGuardUtils
 	{
         public static int GetLabelHeight(int maxw, Label l)
         {
-            int numOfLines = (int) Math.Ceiling((double) l.PreferredWidth / (double) maxw);
+            int numOfLines = (int) Math.Ceiling((double) l.PreferredWidth / maxw);
             return numOfLines * l.PreferredHeight;
         }
 	}

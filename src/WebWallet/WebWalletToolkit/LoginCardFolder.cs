@@ -59,7 +59,7 @@ namespace PrivacyGuard.WebWallet.WebWalletToolkit
 			else{
 				Card c=this.webwallet.InputInterface.DataCard;
 				if(c is NewLoginCard)this.SelectedItem=NEWCARD;
-				else this.SelectedItem=((StoredLoginCard)c).GetCardDomain();
+				else this.SelectedItem=c.GetCardDomain();
 				this.defaultSelection=this.SelectedItem.ToString();
 			}
 		}

@@ -140,7 +140,7 @@ namespace PrivacyGuard.WebWallet.WebWalletToolkit
 			}
 			private void description_LinkClicked(object sender,LinkLabelLinkClickedEventArgs e)
 			{
-				((this.Parent) as RecipientArea).browser.Webwallet.ShowSiteReport(sender as DomainDescription);
+				(this.Parent as RecipientArea).browser.Webwallet.ShowSiteReport(sender as DomainDescription);
 			}
 			public bool IsTrusted()
 			{

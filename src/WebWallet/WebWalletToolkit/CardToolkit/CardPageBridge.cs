@@ -45,8 +45,7 @@ namespace PrivacyGuard.WebWallet.WebWalletToolkit.CardToolkit
 			while(idm.MoveNext())
 			{
 				Control c = (Control) idm.Key;
-				IHTMLElement e = (IHTMLElement) idm.Value;
-				IHTMLInputElement f = e as IHTMLInputElement;
+				IHTMLInputElement f = idm.Value as IHTMLInputElement;
 				f.value = c.Text;
 			}
 		}
@@ -57,8 +56,7 @@ namespace PrivacyGuard.WebWallet.WebWalletToolkit.CardToolkit
 			IDictionaryEnumerator idm = cardtoPage.GetEnumerator();
 			while(idm.MoveNext())
 			{
-				IHTMLElement e = (IHTMLElement) idm.Value;
-				IHTMLInputElement f = e as IHTMLInputElement;
+				IHTMLInputElement f = idm.Value as IHTMLInputElement;
 				f.value = "";
 			}
 		}
