@@ -29,7 +29,7 @@ namespace PrivacyGuard.AnnotationToolkit
             currPos.X = destPos.X - (int)((destPos.X - orgPos.X) * (1 - Math.Atan(d)));
             currPos.Y = destPos.Y - (int)((destPos.Y - orgPos.Y) * (1 - Math.Atan(d)));
             charSize = SIZEMIN + (int)(((SIZEMAX - SIZEMIN) * Math.Atan(d)));
-            alpha = (int)(100 * (1 - Math.Atan(d)));
+            alpha = (int)(ALPHAMAX * (1 - Math.Atan(d)));
             alpha = alpha > 0 ? alpha : 0;
         }
 

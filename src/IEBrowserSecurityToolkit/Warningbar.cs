@@ -62,7 +62,7 @@ namespace PrivacyGuard.IEBrowserSecurityToolkit
         private void InitializeComponent()
         {                                                                               
             this.Size = new System.Drawing.Size(1024, FIXEDY);
-            this.Location = new System.Drawing.Point(0, 91);
+            this.Location = new System.Drawing.Point(0, IEBrowser.PAGEY);
             this.BackColor = Color.LightYellow;
             this.BorderStyle = BorderStyle.FixedSingle;
 

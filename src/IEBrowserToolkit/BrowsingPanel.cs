@@ -18,8 +18,8 @@ namespace PrivacyGuard.IEBrowserToolkit
 
         private void InitializeComponent()
         {
-            this.Location = new System.Drawing.Point(0, 91);
-            this.Size = new System.Drawing.Size(1024, 626);
+            this.Location = new System.Drawing.Point(0, IEBrowser.PAGEY);
+            this.Size = new System.Drawing.Size(1024, IEBrowser.PAGEH);
         }
 
         public void SetBrowsingWindow(AxWebBrowser ie)

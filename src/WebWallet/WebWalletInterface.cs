@@ -58,8 +58,8 @@ namespace PrivacyGuard.WebWallet
 
 		private void InitializeComponent()
 		{
-			this.Location = new Point(774, 91);
-			this.Size = new Size(250, 626);
+			this.Location = new Point(774, IEBrowser.PAGEY);
+			this.Size = new Size(250, IEBrowser.PAGEH);
 
 			titlebar = new PrivacyGuard.WebWallet.WebWalletToolkit.Titlebar(this);
 			inputInterface = 

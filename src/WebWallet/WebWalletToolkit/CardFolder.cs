@@ -42,8 +42,8 @@ namespace PrivacyGuard.WebWallet.WebWalletToolkit
 		
 		private void InitializeComponent()
 		{
-			this.Location = new Point(5,325);
-			this.Size = new Size(240,296);
+			this.Location = new Point(WebWalletInterface.FOLDERX,WebWalletInterface.FOLDERY);
+			this.Size = new Size(WebWalletInterface.FOLDERW,WebWalletInterface.FOLDERH);
 			
 			this.tabControl = new TabControl();
 			this.loginCards = new TabPage();

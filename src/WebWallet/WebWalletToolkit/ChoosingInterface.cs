@@ -26,7 +26,7 @@ namespace PrivacyGuard.WebWallet.WebWalletToolkit
 		private void InitializeComponent()
 		{
 			this.Location = new Point(0,0);
-			this.Size = new System.Drawing.Size(230,346);
+			this.Size = new System.Drawing.Size(DataInputInterface.SECONDW,DataInputInterface.SECONDH);
 			
 			this.promptLabel = new Label();
 			

@@ -40,7 +40,7 @@ namespace PrivacyGuard.WebWallet.WebWalletToolkit
         {
             this.AutoScroll = true;
             this.Location = new Point(0,0);
-            this.Size = new Size(MAXWIDTH, 346);
+            this.Size = new Size(MAXWIDTH, DataInputInterface.SECONDH);
 
             prompt = new Label();
             prompt.Location = new Point(0, 0);

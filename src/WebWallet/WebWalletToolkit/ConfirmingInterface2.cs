@@ -27,7 +27,7 @@ namespace PrivacyGuard.WebWallet.WebWalletToolkit
         private void InitializeComponent()
         {
             this.Location = new Point(0,0);
-            this.Size = new Size(230, 346);
+            this.Size = new Size(DataInputInterface.SECONDW, DataInputInterface.SECONDH);
 
             prompt = new Label();
             prompt.Text = "Here is this site's description:";

@@ -119,7 +119,7 @@ namespace PrivacyGuard.WebWallet.WebWalletToolkit
 		private void InitializeComponent()
 		{
 			// Set Layout
-			this.Location = new Point(INTERH, 50);
+			this.Location = new Point(INTERH, WebWalletInterface.INPUTFACEY);
 			this.Size = new Size(230, BUTTONRY + BUTTONH + 50);
 
 			// Card layout

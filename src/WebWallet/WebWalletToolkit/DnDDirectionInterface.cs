@@ -50,7 +50,7 @@ namespace PrivacyGuard.WebWallet.WebWalletToolkit
 		{
 			// Location of this
 			this.Location = new Point(0, 0);
-			this.Size = new System.Drawing.Size(230, 346);
+			this.Size = new System.Drawing.Size(DataInputInterface.SECONDW, DataInputInterface.SECONDH);
 
 			// Direction label
 			this.direction = new Label();

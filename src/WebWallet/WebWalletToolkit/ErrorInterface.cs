@@ -18,8 +18,8 @@ namespace PrivacyGuard.WebWallet.WebWalletToolkit
 		}
 		private void InitializeComponent()
 		{
-			Location=new Point(10,50);
-			Size=new Size(230,265);
+			Location=new Point(WebWalletInterface.INPUTFACEX,WebWalletInterface.INPUTFACEY);
+			Size=new Size(WebWalletInterface.INPUTFACEW,WebWalletInterface.INPUTFACERH);
 			domain=new Label();
 			domain.Location=new Point(0,0);
 			domain.Size=new Size(Width,20);

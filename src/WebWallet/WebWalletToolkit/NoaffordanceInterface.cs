@@ -20,7 +20,7 @@ namespace PrivacyGuard.WebWallet.WebWalletToolkit
 
 		private void InitializeComponent()
 		{
-			Size=new Size(230,571);
+			Size=new Size(WebWalletInterface.INPUTFACEW,WebWalletInterface.INPUTFACEMH);
 			domain=new Label();
 			domain.Location=new Point(0,0);
 			domain.Size=new Size(Width,20);

@@ -22,7 +22,7 @@ namespace PrivacyGuard.WebWallet.WebWalletToolkit
 		private void InitializeComponent()
 		{
 			Location=new Point(0,0);
-			Size=new Size(250,40);
+			Size=new Size(250,WebWalletInterface.TITLEH);
 			title=new Label();
 			title.Location=new Point(2,2);
 			title.Size=new Size(220,16);

@@ -49,7 +49,7 @@ namespace PrivacyGuard.WebWallet.WebWalletToolkit.CardToolkit
 		public void Initialization()
 		{
 			this.Location = new System.Drawing.Point(0, 0);
-			this.Size = new System.Drawing.Size(230,145);
+			this.Size = new System.Drawing.Size(DataInputInterface.CARDW,DataInputInterface.CARDH);
 			this.BackColor = Color.White;
 			this.BorderStyle = BorderStyle.FixedSingle;
 			
