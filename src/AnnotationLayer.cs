@@ -185,6 +185,15 @@ namespace PrivacyGuard
 				Location = OFFSCREEN;
 		}
 
+		// an animation's thread has the layer repainted on the layer's own thread
+		public override void Refresh()
+		{
+			if (InvokeRequired)
+				Invoke(new MethodInvoker(Refresh));
+			else
+				base.Refresh();
+		}
+
 		// WS_POPUP: the window manager neither focuses the layer nor keeps it on the screen
 		protected override CreateParams CreateParams
 		{
