@@ -65,21 +65,29 @@ namespace PrivacyGuard.Tests
 			Browser.Goto(b, "http://www.amazon.com/");
 			Browser.Key(b, Keys.F2);
 			Rectangle card = b.Webwallet.InputInterface.DataCard.RectangleToScreen(b.Webwallet.InputInterface.DataCard.ClientRectangle);
-			Browser.Click(Browser.Find<Button>(b.Webwallet, "Fill in"));
-
 			Rectangle first = Rectangle.Empty, last = Rectangle.Empty;
-			Browser.Until(() =>
+			// the fill reads the card and fills the page on their own thread
+			Control.CheckForIllegalCrossThreadCalls = true;
+			try
 			{
-				Rectangle now = Browser.Field<Rectangle>(b.AnnotationLayer, "dataFillingRectCurr");
-				if (!now.Equals(AnnotationLayer.INVALIDRECT))
+				Browser.Click(Browser.Find<Button>(b.Webwallet, "Fill in"));
+				Browser.Until(() =>
 				{
-					Assert.True(OnScreen(b));
-					if (first.IsEmpty)
-						first = now;
-					last = now;
-				}
-				return !last.IsEmpty && now.Equals(AnnotationLayer.INVALIDRECT);
-			});
+					Rectangle now = Browser.Field<Rectangle>(b.AnnotationLayer, "dataFillingRectCurr");
+					if (!now.Equals(AnnotationLayer.INVALIDRECT))
+					{
+						Assert.True(OnScreen(b));
+						if (first.IsEmpty)
+							first = now;
+						last = now;
+					}
+					return !last.IsEmpty && now.Equals(AnnotationLayer.INVALIDRECT);
+				});
+			}
+			finally
+			{
+				Control.CheckForIllegalCrossThreadCalls = false;
+			}
 			Assert.True(first.Left < card.Left + card.Width && first.Left > last.Left);
 			Assert.True(b.GetBrowsingWindowToScreen().Contains(last.Location));
 			Browser.Until(() => !OnScreen(b));

@@ -374,11 +374,15 @@ namespace PrivacyGuard.WebWallet.WebWalletToolkit
 			// Calculate transition
 			Thread.Sleep(100);
 
-			// Form start
-			Rectangle cardRect = this.dataCard.RectangleToScreen(this.dataCard.ClientRectangle);
+			// Form start, read on the thread that owns the card and the page
+			Rectangle cardRect = Rectangle.Empty, browserRect = Rectangle.Empty, fieldRect = Rectangle.Empty;
+			this.Invoke(new MethodInvoker(delegate
+			{
+				cardRect = this.dataCard.RectangleToScreen(this.dataCard.ClientRectangle);
 
-			Rectangle browserRect = browser.GetBrowsingWindowToScreen();
-			Rectangle fieldRect = browser.ProtectedGroup.GetFocusedRectangle();
+				browserRect = browser.GetBrowsingWindowToScreen();
+				fieldRect = browser.ProtectedGroup.GetFocusedRectangle();
+			}));
 
 			Rectangle fieldScreenRect = new Rectangle(
 				browserRect.Left + fieldRect.Left,
@@ -390,7 +394,7 @@ namespace PrivacyGuard.WebWallet.WebWalletToolkit
 			browser.AnnotationLayer.DisplayDataFilling(cardRect, fieldScreenRect);
 
 			// Fill
-			this.bridge.Submit();
+			this.Invoke(new MethodInvoker(this.bridge.Submit));
 		}
 
 		/// <summary>
