@@ -262,6 +262,10 @@ namespace PrivacyGuard
 					{
 						loginTable.Add(macysd, new LoginRecord(macysid,macysp));
 					}
+					else if(textstring.Equals("paypal.com"))
+					{
+						loginTable.Add(paypald, new LoginRecord(paypalid,paypalp));
+					}
 					else if(textstring.Equals("pcconnection.com"))
 					{
 						loginTable.Add(pcconnectiond, new LoginRecord(pcconnectionid,pcconnectionp));

@@ -21,10 +21,10 @@ namespace PrivacyGuard.Tests
 			Assert.Null(storage.ContainsLoginRecord("ebgames.com", ""));
 
 			string cards = File.ReadAllText("status/config/current/cards.txt");
-			File.AppendAllText("status/config/current/cards.txt", "pcconnection.com\n");
+			File.AppendAllText("status/config/current/cards.txt", "paypal.com\n");
 			try
 			{
-				Assert.NotNull(new SecureStorage().ContainsLoginRecord("pcconnection.com", ""));
+				Assert.NotNull(new SecureStorage().ContainsLoginRecord("paypal.com", ""));
 			}
 			finally
 			{
