@@ -40,7 +40,7 @@ namespace PrivacyGuard.PrivacyGuardUtils
             {
                 string domain = m.Groups[2].ToString();
                 // Check IP address
-                string IPpattern = @"(\d+).(\d+).(\d+).(\d+)";
+                string IPpattern = @"^(\d+)\.(\d+)\.(\d+)\.(\d+)$";
                 Match ms = Regex.Match(domain, IPpattern, RegexOptions.IgnoreCase);
                 if (ms.Success == true)
                     return domain;

@@ -38,6 +38,7 @@ namespace PrivacyGuard.Tests
 			Assert.Equal("http://www.hsn-online.net/signin?email=a", IEUtil.GetPhishingUrl("http://www.hsn.com/signin?email=a", "www.hsn-online.net"));
 			Assert.Equal("203.0.113.24", IEUtil.GetDomainName("http://203.0.113.24/"));
 			Assert.Equal("amazon.com", IEUtil.GetDomainName("https://www.amazon.com/"));
+			Assert.Equal("1-800-555-0100.com", IEUtil.GetDomainName("http://shop.1-800-555-0100.com/"));
 			Assert.Equal("intranet", IEUtil.GetDomainName("http://intranet/"));
 			Assert.Null(IEUtil.GetDomainName("file:///work/emails/welcome.html"));
 		}
