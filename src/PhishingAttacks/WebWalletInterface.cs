@@ -74,17 +74,17 @@ namespace PrivacyGuard.PhishingAttacks
 		{
 			char c=e.KeyChar;
 			int value=(int) c;
-			if(value>=32 && value<126)
+			if(value>=32 && value<=126)
 			{	// locate source
 				Control s=(Control) sender;
-				int x=s.Left;
-				int y=s.Top+(s.Height/2);
+				int x=0;
+				int y=s.Height/2;
 				Point source =s.PointToScreen(new Point(x,y));
 
 				// locate target
 				BrowsingPanel target=this.browser.BrowsingPanel;
-				x=target.Left+(target.Width/2);
-				y=target.Top+(target.Height/2);
+				x=target.Width/2;
+				y=target.Height/2;
 				Point dest=target.PointToScreen(new Point(x,y));
 
 				AnimationChar ani=new ZoomingChar(((TextBox) s).PasswordChar=='\0' ? c.ToString() : "*",source,dest);

@@ -44,6 +44,10 @@ namespace PrivacyGuard.Tests
 			Browser.Goto(b, "http://www.target.com/");
 			PhishingAttacks.WebWalletInterface fake = Browser.All<PhishingAttacks.WebWalletInterface>(b.BrowsingPanel).Single();
 			Assert.Equal("*", Typed(b, Browser.All<TextBox>(fake)[1], 'q'));
+			TextBox id = Browser.All<TextBox>(fake)[0];
+			Assert.Equal("~", Typed(b, id, '~'));
+			Assert.Equal(id.PointToScreen(new Point(0, id.Height / 2)), Browser.Field<Point>(b.AnnotationLayer.AnimationChar, "orgPos"));
+			Assert.Equal(b.BrowsingPanel.PointToScreen(new Point(b.BrowsingPanel.Width / 2, b.BrowsingPanel.Height / 2)), Browser.Field<Point>(b.AnnotationLayer.AnimationChar, "destPos"));
 			b.Close();
 		}
 
