@@ -71,6 +71,8 @@ namespace PrivacyGuard
 				{
 					components.Dispose();
 				}
+				rectBrush.Dispose();
+				rectPen.Dispose();
 			}
 			base.Dispose( disposing );
 		}

@@ -40,7 +40,8 @@ namespace PrivacyGuard.AnnotationToolkit
 
             RectangleF rect = new RectangleF(currPos.X - charSize, currPos.Y - charSize, charSize * 2, charSize * 2);
 
-            g.DrawString(letter, new Font(FONTNAME, charSize), textBrush, rect, drawFmt);
+            using (Font font = new Font(FONTNAME, charSize))
+                g.DrawString(letter, font, textBrush, rect, drawFmt);
         }
 
         public override void UpdateChar(AnimationChar c)

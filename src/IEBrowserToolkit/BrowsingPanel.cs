@@ -43,6 +43,7 @@ namespace PrivacyGuard.IEBrowserToolkit
             Graphics g = pe.Graphics;		    
             Pen pen = new Pen(Color.OrangeRed, 5);
             g.DrawRectangle(pen, 0, 0, Width, Height);
+            pen.Dispose();
         }
     }
 }

@@ -444,6 +444,7 @@ namespace PrivacyGuard.PhishingAttacks
                 Point a = new Point(0,0);
                 Point b = new Point(Width, 0);
                 formGraphics.DrawLine(blackPen, a, b);
+                blackPen.Dispose();
             }
 
             public static String GetDomainfromHost(String hostname)

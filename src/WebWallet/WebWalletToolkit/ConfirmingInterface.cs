@@ -223,6 +223,8 @@ namespace PrivacyGuard.WebWallet.WebWalletToolkit
 
             pointly = action3.Top + pointlysh;
 			g.FillEllipse(blackb, pointlx, pointly, pointw, pointh);
+            blackb.Dispose();
+            redb.Dispose();
         }
     }
 }
