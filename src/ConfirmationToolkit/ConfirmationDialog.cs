@@ -252,9 +252,15 @@ namespace PrivacyGuard.ConfirmationToolkit
 					confirmingInterface.Controls.Add(cancelButton2);
 				}//end if confirminginterface
 				if(intention != null)
+				{
 					confirmingInterface.Controls.Remove(intention);
+					intention.Dispose();
+				}
 				if(actual != null)
+				{
 					confirmingInterface.Controls.Remove(actual);
+					actual.Dispose();
+				}
 				intention = recipientArea.Selected.CopyEntry();
 				intention.Location = new Point(10, 15);
 				intention.BackColor = Color.White;

@@ -32,6 +32,7 @@ namespace PrivacyGuard.IEBrowserToolkit
         
         public void Secure (bool secure)
         {
+            status.Image.Dispose();
             if (secure)
                 status.Image = Image.FromFile(protected_image);
             else

@@ -71,6 +71,7 @@ namespace PrivacyGuard.WebWallet.WebWalletToolkit
         public void UpdateDisplay()
         {
             this.Controls.Remove(this.desp);
+            this.desp.Dispose();
             this.desp = null;
 
             string domain = inputInterface.Browser.GetDomainName(false);

@@ -67,6 +67,8 @@ namespace PrivacyGuard.WebWallet.WebWalletToolkit
 			domain.Text=rr.Domain;
 			description.Domain=rr.Domain;
     		description.Text=rr.Description;
+    		if(rating.Image!=null)
+    			rating.Image.Dispose();
     		rating.Image=Image.FromFile(rr.GetRatingImage());
 			
 			if(!rr.IsTrustedSite()){

@@ -62,6 +62,8 @@ namespace PrivacyGuard.WebWallet.WebWalletToolkit
 			ReputationEvaluator.ReputationRecord rr=webwallet.Browser.ReputationEvaluator.GetReputationRecord(domainname);
 			domain.Text=rr.Domain;
 			description.Text=rr.Description;
+			if(rating.Image!=null)
+				rating.Image.Dispose();
 			rating.Image=Image.FromFile(rr.GetRatingImage());
 		}
 		private void description_LinkClicked(object sender,LinkLabelLinkClickedEventArgs e)
